@@ -7,16 +7,10 @@ using Microsoft.Xna.Framework.Media;
 using Microsoft.Xna.Framework;
 
 
-using CastleCrushers.Projectiles;
-using CastleCrushers.Enemies;
-using CastleCrushers.Characters.CastlePeeps;
-using CastleCrushers.Obstacles;
-using CastleCrushers.Obstacles.Activatable;
 
 using CastleCrushers.Source;
 using CCNAMESPACE;
 
-using PlayStatement;
 using GameStateManagement;
 
 using Tutorials.Source;

@@ -14,8 +14,6 @@ using CCMainGame = Tutorials.Source.g_Game;
 using StackIt;
 using Library.Profiling;
 using CastleCrushers.Cameras;
-using CastleCrushers.Source.Entities.Game_Icons;
-using CastleCrushers.Source.Start.World_Maps;
 using CastleCrushers.Source;
 using GameStateManagement;
 using WindowsGame1;

@@ -17,16 +17,11 @@ using NORTALOR;
 using StackIt;
 using Library.Helper;
 using Levels.Source.Save_and_load_system;
-using Tuts;
 using Levels.Source;
 using CastleCrushers.Cameras;
 using CastleCrushers;
-using Levels.Source.Level_Generation;
 using CastleCrushers.Source;
 using Tutorials.Source;
-using CastleCrushers.Source.Entities.Game_Icons;
-using CastleCrushers.Source.Start.World_Maps;
-using CastleCrushers.Helper.GameFiber;
 
 
 

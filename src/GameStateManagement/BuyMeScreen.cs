@@ -63,7 +63,7 @@ namespace GameStateManagement
             CastleCrushers.Cameras.g_Camera.GET.BeginHudRender();
 
             Color temp = new Color(Color.White, (byte)(255));
-            CastleCrushers.Cameras.g_Camera.GET.RenderSprite(g_ContentLoader.GET.Background, CastleCrushers.Cameras.g_Camera.GET.ScreenSizeDiv2, new Color(40, 40, 40, (byte)(255)));
+            CastleCrushers.Cameras.g_Camera.GET.RenderSprite(g_ContentLoader.GET.Background, CastleCrushers.Cameras.g_Camera.GET.ScreenSizeDiv2, new Color(40, 40, 40, (255)));
             // The gear is drawn with the negative angle, so it turns the opposite way from the
             // increasing rotation.
             CastleCrushers.Cameras.g_Camera.GET.RenderSpriteScaledRotated(g_ContentLoader.GET.Gear4, new Vector2(CastleCrushers.Cameras.g_Camera.GET.ScreenSizeDiv2.X, -300), temp, Vector2.One, -rotation, true);

@@ -12,17 +12,14 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 
 using CastleCrushers.Source;
 using Tutorials.Source;
-using CyviRex.Math;
 using CyviRex.Phys;
 using ProjectMercury;
 using ProjectMercury.Renderers;
 using ProjectMercury.Emitters;
-using ProjectMercury.Modifiers;
 #endregion
 
 namespace GameStateManagement

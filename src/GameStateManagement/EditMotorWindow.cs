@@ -10,7 +10,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 using CastleCrushers.Source;
 using Project_Universe_XNA.Source.Textors;
-using CyviRex.Gfx;
 using CyviRex.Phys;
 #endregion
 

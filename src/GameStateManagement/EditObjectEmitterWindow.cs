@@ -5,11 +5,8 @@ using CastleCrushers.Source;
 using Tutorials.Source;
 using Project_Universe_XNA.Source.Textors;
 using PhysicsObjects;
-using RectWithCoords;
 using CastleCrushers.Cameras;
 using Project_Universe_XNA;
-using Project_Universe_XNA.Source.Center;
-using CyviRex.SingularClasses.Helpers;
 
 namespace GameStateManagement
 {

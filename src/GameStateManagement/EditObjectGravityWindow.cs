@@ -2,7 +2,6 @@ using System;
 using CastleCrushers.Source;
 using Microsoft.Xna.Framework;
 using CyviRex.Phys;
-using XmlStorage;
 
 namespace GameStateManagement
 {

@@ -138,7 +138,7 @@ namespace GameStateManagement
             switch (g_Constants.GET.WorldType)
             {
                 case WorldTypes.GrassyPlains: 
-                    g_Constants.GET.BackGroundColor = new Microsoft.Xna.Framework.Graphics.Color(0.3f, 0.3f, 1, 1);
+                    g_Constants.GET.BackGroundColor = new Color(0.3f, 0.3f, 1, 1);
                     // Changing world type replaces the whole gravity vector, discarding any
                     // gravity set with the slider.
                     g_Game.GET.physicsSimulator.Gravity = g_Constants.GET.GravityPlains;
@@ -149,7 +149,7 @@ namespace GameStateManagement
                     Gravity.MaxNumberValue = 25;
                     break;
                 case WorldTypes.Space:
-                    g_Constants.GET.BackGroundColor = new Microsoft.Xna.Framework.Graphics.Color(0, 0, 0, 1);
+                    g_Constants.GET.BackGroundColor = new Color(0, 0, 0, 1);
                     // Space has no gravity, so the slider and its default both go to zero.
                     g_Game.GET.physicsSimulator.Gravity = Vector2.Zero;
                     Gravity.ResetData(0);
@@ -157,7 +157,7 @@ namespace GameStateManagement
                     Gravity.MaxNumberValue = 25;
                     break;
                 case WorldTypes.Void:
-                    g_Constants.GET.BackGroundColor = new Microsoft.Xna.Framework.Graphics.Color(0.3f, 0.3f, 0.5f, 1);
+                    g_Constants.GET.BackGroundColor = new Color(0.3f, 0.3f, 0.5f, 1);
                     g_Game.GET.physicsSimulator.Gravity = g_Constants.GET.GravityVoid;
                     Gravity.ResetData(g_Game.GET.physicsSimulator.Gravity.Y / 25.510204f); 
                     Gravity.DefaultValue = g_Game.GET.physicsSimulator.Gravity.Y / 25.510204f;

@@ -7,24 +7,16 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using StartMyGame;
 using CastleCrushers.Source;
 using CyviRex.Phys.Collisions;
 using CyviRex.Phys.Dynamics;
-using CyviRex.Phys.Constraints;
 using Tutorials.Source;
 using Library.Profiling;
 using Microsoft.Xna.Framework.Media;
-using Library.PhysicsHelp.ReallyFast;
 using Library.Helper;
-using Library.Rendering;
-using Project_Universe_XNA.Source.Screens;
 using NORTALOR;
-using Library.StateManager.System.Interfaces;
 using StackIt.Code;
-using Library.Files;
 using PhysicsObjects;
-using Robotron;
 #endregion
 
 namespace GameStateManagement

@@ -11,16 +11,10 @@ using Tutorials.Source;
 using Library.Editor_Objects;
 using CastleCrushers.Source;
 using CastleCrushers.Cameras;
-using StackIt.Objects.Menus;
 using Levels;
 using Levels.Source;
-using Library.Editor_Objects.Physics_Objects.Controllers;
 using NORTALOR;
 using System.Xml.Serialization;
-using Library.Editor_Objects.Physics_Objects.CameraBoxes;
-using Editor;
-using Library.Editor_Objects.Physics_Objects;
-using Library.Editor_Objects.Physics_Objects.Bullets;
 using Library.Profiling;
 
 namespace GameStateManagement

@@ -102,11 +102,11 @@ namespace GameStateManagement
                 g_Camera.GET.BeginHudRender();
                 if(LoadingContentThread.Name == "LoadSaveThread")
                 {
-                    g_Camera.GET.RenderText("Loading... ", new Vector2(440, 360), 1.0f, Microsoft.Xna.Framework.Graphics.Color.White);
+                    g_Camera.GET.RenderText("Loading... ", new Vector2(440, 360), 1.0f, Color.White);
                 }
                 else if (LoadingContentThread.Name == "SaveTempSaveThread" || LoadingContentThread.Name == "SaveRealSaveThread")
                 {
-                    g_Camera.GET.RenderText("Saving... ", new Vector2(440, 360), 1.0f, Microsoft.Xna.Framework.Graphics.Color.White);
+                    g_Camera.GET.RenderText("Saving... ", new Vector2(440, 360), 1.0f, Color.White);
                 }
 
                 // The gear turns at two radians per second of loading or saving time, at 0.2
@@ -252,11 +252,11 @@ namespace GameStateManagement
                 // position.
                 if (g_Camera.GET.Position.Y > 0)
                 {
-                    g_Camera.GET.Graphics.GraphicsDevice.Clear(new Microsoft.Xna.Framework.Graphics.Color(0, 148, 255, 255));
+                    g_Camera.GET.Graphics.GraphicsDevice.Clear(new Color(0, 148, 255, 255));
                 }
                 else
                 {
-                    g_Camera.GET.Graphics.GraphicsDevice.Clear(new Microsoft.Xna.Framework.Graphics.Color(159, 174, 232, 255));
+                    g_Camera.GET.Graphics.GraphicsDevice.Clear(new Color(159, 174, 232, 255));
                 }
             }
             else
@@ -364,8 +364,8 @@ namespace GameStateManagement
                 Stars = new Vector2[StarCount];
                 for (int i = 0; i < Stars.Length; ++i)
                 {
-                    Stars[i].X = HazzahMath.GET.GetRandomFloat(0, 1920 * 3);
-                    Stars[i].Y = HazzahMath.GET.GetRandomFloat(0, 1080 * 3);
+                    Stars[i].X = PeldezaMath.GET.GetRandomFloat(0, 1920 * 3);
+                    Stars[i].Y = PeldezaMath.GET.GetRandomFloat(0, 1080 * 3);
                     Stars[i] -= g_Camera.GET.ScreenSizeDiv2;
                 }
             }
@@ -463,7 +463,7 @@ namespace GameStateManagement
 
             if (g_EditorStats.GET.HelpMode)
             {
-                g_Camera.GET.RenderTextCentered("Center", new Vector2(0, 0), 0.5f, Microsoft.Xna.Framework.Graphics.Color.White);
+                g_Camera.GET.RenderTextCentered("Center", new Vector2(0, 0), 0.5f, Color.White);
             }
 
             g_Camera.GET.EndRender();

@@ -4,8 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using NORTALOR;
 using CastleCrushers.Cameras;
-using CastleCrushers.hud;
-using StackIt.Code.HelpVisuals;
 using StackIt.Code;
 using CastleCrushers;
 using GameStateManagement;
@@ -14,13 +12,10 @@ using RalriDor.SimpleSamplesXNA.RenderingSystem;
 using RalriDor.SimpleSamplesXNA;
 using CyviRex.Phys;
 using System.IO.IsolatedStorage;
-using CastleCrushers.Objects;
 using CyviRex;
 using Tutorials.Source;
 using CyviRex.Phys.Collisions;
 using Microsoft.Xna.Framework.GamerServices;
-using CastleCrushers.AI;
-using Tutorials.PhysicsDebug;
 
 namespace GameStateManagement
 {

@@ -4,17 +4,12 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using StackIt.Code;
 using NORTALOR;
-using CyviRex.UI;
 using CyviRex.Phys;
 using Tutorials.Source;
 using PhysicsObjects;
-using FarseerPhysics.Dynamics.Joints;
 using ProjectMercury.Emitters;
-using FarseerPhysics.Dynamics;
 using ProjectMercury;
 using Tutorials;
-using Tutorials.States;
-using FarseerPhysics.Common;
 using RalriDor.SimpleSamplesXNA.RenderingSystem;
 
 

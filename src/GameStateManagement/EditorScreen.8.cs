@@ -1,19 +1,13 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using XNAInputHelper;
 using Tutorials.Source;
 using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Content;
-using stackSDK.Net.Callback.Response;
 using System.Xml.Serialization;
-using PhysicsObjects.Hitbox;
-using PhysicsObjects.Brush;
-using Library.Visual_Engine;
 using Library.Helper;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using StackGames.SimpleSamplesXNA.RenderingSystem;
 using Tutorials.Source;
 using PhysicsObjects;
 using CyviRex.Phys.Factories;
@@ -24,8 +18,6 @@ using Microsoft.Xna.Framework.Input.Touch;
 using CyviRex.Phys.Dynamics;
 using CyviRex.Phys.Dynamics.Joints;
 using GameStateManagement;
-using Library.GameKeys;
-using StackGames.SimpleSamplesXNA.RenderingSystem;
 
 
 namespace GameStateManagement
@@ -246,9 +238,9 @@ namespace GameStateManagement
             // Random.Next excludes its upper bound, so with 150 and 200 each channel falls in 150
             // to 199. The maximum must not exceed 256, or the byte cast wraps, and the minimum
             // must not be above the maximum, or Next throws.
-            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                        (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                        (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), 255);
+            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                        (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                        (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), (byte)255);
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.UpdateColor();
             g_EditorStats.GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, 1));
 
@@ -258,9 +250,9 @@ namespace GameStateManagement
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].CollisionLayer = in_CollisionCategory;
 
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.MyTexture = TextureType.WornMetal;
-            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), 255);
+            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), (byte)255);
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.UpdateColor();
             g_EditorStats.GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, 1));
 
@@ -270,9 +262,9 @@ namespace GameStateManagement
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].CollisionLayer = in_CollisionCategory;
 
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.MyTexture = TextureType.WornMetal;
-            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), 255);
+            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), (byte)255);
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.UpdateColor();
             g_EditorStats.GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, 1));
 
@@ -283,9 +275,9 @@ namespace GameStateManagement
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].CollisionLayer = in_CollisionCategory;
 
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.MyTexture = TextureType.WornMetal;
-            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), 255);
+            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), (byte)255);
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.UpdateColor();
             g_EditorStats.GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, 1));
 
@@ -294,9 +286,9 @@ namespace GameStateManagement
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].CollisionLayer = in_CollisionCategory;
 
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.MyTexture = TextureType.WornMetal;
-            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
-                                                                                                (byte)HazzahMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), 255);
+            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = new Color((byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor),
+                                                                                                (byte)PeldezaMath.GET.GameRandom.Next(in_MinBrickColor, in_MaxBrickColor), (byte)255);
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.UpdateColor();
             g_EditorStats.GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, 1));
         }

@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Input.Touch;
 
-using CyviRex.Phys.PHSpace;
 using CyviRex.Phys.Collisions;
 using CyviRex.Phys.Dynamics.Joints;
 using CyviRex.Phys;
@@ -21,7 +20,6 @@ using Microsoft.Xna.Framework.Input;
 using RalriDor.SimpleSamplesXNA.RenderingSystem;
 using StackIt.Code;
 using PhysicsObjects.Components;
-using StackIt.Library.RenderingSystem;
 using CastleCrushers.Source;
 using Library.Helper;
 #endregion
@@ -116,7 +114,7 @@ namespace GameStateManagement
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].CollisionLayer = CollisionCategory.Cat3;
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.MyTexture = TextureType.White;
             g_EditorStats.GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, 1));
-            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = Microsoft.Xna.Framework.Graphics.Color.Red;
+            g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush._color = Color.Red;
             g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Brush.UpdateColor();
             // The mass is set after AddToPhysics, so it changes the body that is already
             // registered.

@@ -2,23 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading;
-using Bounds;
 using CastleCrushers.Cameras;
-using CastleCrushers.MenuChanging;
 using CastleCrushers.Source;
 using CodesManager;
-using CodesManager.Source;
-using Levels.CustimiseLevel;
 using Levels.Source;
-using LevelsAssistor.Source;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Project_Universe_XNA.Source.Textors;
-using Source;
-using Speech.SpeechSpeaker;
 using RalriDor.SimpleSamplesXNA.RenderingSystem;
 using StackIt.Code;
 using Tutorials;
@@ -29,14 +22,12 @@ using CyviRex.Phys.Dynamics;
 using CyviRex.Phys.Dynamics.Joints;
 using CyviRex.Phys.Dynamics.Springs;
 using CyviRex.Phys.Factories;
-using BoundingBox = Project_Universe_XNA.Source.Bounds.BoundingBox;
 using CCNAMESPACE;
-using RalriDor.SimpleSamplesXNA.Spawn;
 using PhysicsObjects;
 
 namespace GameStateManagement
 {
-    public class EditorScreen : GameScreen
+    public partial class EditorScreen : GameScreen
     {
         private const float TimeTillDeleteMax = 0.6f;
         private const int StarCount = 48;

@@ -95,17 +95,6 @@ namespace GameStateManagement
         Hidden = 3,
     }
 
-    /// <summary>
-    /// Mirrors ScreenState value for value; change both together.
-    /// </summary>
-    public enum WindowStates
-    {
-        TransitionOn = 0,
-        Active = 1,
-        TransitionOff = 2,
-        Hidden = 3,
-    }
-
     public enum WindowTypes
     {
         CreateController = 0,

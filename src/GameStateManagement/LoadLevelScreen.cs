@@ -2,8 +2,6 @@
 using System;
 using System.Xml.Serialization;
 using System.Collections.Generic;
-using Project_Universe_XNA.Source.CoreAssets.Singletons;
-using CastleCrushers.GameStateManagement;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
@@ -12,7 +10,6 @@ using CastleCrushers.Source;
 using Microsoft.Xna.Framework.Input;
 using StackIt.Code;
 using Project_Universe_XNA.Source.Textors;
-using Project_Universe_XNA.Source.Globals;
 #endregion
 namespace GameStateManagement
 {
@@ -196,7 +193,7 @@ namespace GameStateManagement
         {
             
 
-            ScreenManager.SpriteBatch.Begin();
+            ScreenManager.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             ScreenManager.SpriteBatch.Draw(g_ContentLoader.GET.GenericBackplate, Vector2.Zero, null, Color.White, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1);
 
             // With no usable saves, only the warning is drawn. Scrolling and accept are both

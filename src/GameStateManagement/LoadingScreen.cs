@@ -5,16 +5,11 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using CastleCrushers.Cameras;
 using CyviRex.Phys;
-using CyviRex.Phys.Colliders;
-using Library.IO;
-using Library.Network;
 using System.Diagnostics;
 using CastleCrushers;
 using CastleCrushers.Source;
-using Extender;
 using Library.Helper;
 using Microsoft.Xna.Framework.Input;
-using Library.IO.DataReading;
 
 namespace GameStateManagement
 {
@@ -324,7 +319,7 @@ namespace GameStateManagement
             }
 
             // TransitionAlpha fades the backplate in during TransitionOnTime (0.5 s).
-            Color drawColor = new Color(255, 255, 255, TransitionAlpha);
+            Color drawColor = new Color(255, 255, 255, (int)TransitionAlpha);
 
             g_Camera.GET.BeginHudRender();
             g_Camera.GET.RenderSprite(g_ContentLoader.GET.GenericBackplate, new Vector2(640, 360), drawColor);

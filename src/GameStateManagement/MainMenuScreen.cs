@@ -208,93 +208,93 @@ namespace GameStateManagement {
                 if (selectedEntry == 0)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel8, MenuNew.Bod.Position, FadeColor, MenuNew.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel8, MenuNew.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuNew.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel8, MenuNew.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuNew.Bod.Rotation, Scale2, 1.0f);
                 // Render Load entry
                 if (selectedEntry == 1)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel7, MenuLoad.Bod.Position, FadeColor, MenuLoad.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel7, MenuLoad.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuLoad.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel7, MenuLoad.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuLoad.Bod.Rotation, Scale2, 1.0f);
                 // Render Credits entry
                 if (selectedEntry == 2)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel6, MenuCredits.Bod.Position, FadeColor, MenuCredits.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel6, MenuCredits.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuCredits.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel6, MenuCredits.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuCredits.Bod.Rotation, Scale2, 1.0f);
                 // Render SampleBox entry
                 if (selectedEntry == 3)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexButtonSamples, MenuSamples.Bod.Position, FadeColor, MenuSamples.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexButtonSamples, MenuSamples.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuSamples.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexButtonSamples, MenuSamples.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuSamples.Bod.Rotation, Scale2, 1.0f);
                 // Render Settings entry
                 if (selectedEntry == 4)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel5, MenuSettings.Bod.Position, FadeColor, MenuSettings.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel5, MenuSettings.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuSettings.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel5, MenuSettings.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuSettings.Bod.Rotation, Scale2, 1.0f);
                 // Render Tutorial List entry
                 if (selectedEntry == 5)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel4, MenuTutorials.Bod.Position, FadeColor, MenuTutorials.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel4, MenuTutorials.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuTutorials.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel4, MenuTutorials.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuTutorials.Bod.Rotation, Scale2, 1.0f);
                 // Render Magic Box entry
                 if (selectedEntry == 6)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel3, MenuCodebox.Bod.Position, FadeColor, MenuCodebox.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel3, MenuCodebox.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuCodebox.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel3, MenuCodebox.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuCodebox.Bod.Rotation, Scale2, 1.0f);
                 // Render Other Games entry
                 if (selectedEntry == 7)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel2, MenuOtherGames.Bod.Position, FadeColor, MenuOtherGames.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel2, MenuOtherGames.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuOtherGames.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel2, MenuOtherGames.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuOtherGames.Bod.Rotation, Scale2, 1.0f);
                 // Render Exit entry
                 if (selectedEntry == 8)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel1, MenuExit.Bod.Position, FadeColor, MenuExit.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel1, MenuExit.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuExit.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel1, MenuExit.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuExit.Bod.Rotation, Scale2, 1.0f);
             } else {
                 // Render new entry
                 if (selectedEntry == 1)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel8, MenuNew.Bod.Position, FadeColor, MenuNew.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel8, MenuNew.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuNew.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel8, MenuNew.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuNew.Bod.Rotation, Scale2, 1.0f);
                 // Render Load entry
                 if (selectedEntry == 2)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel7, MenuLoad.Bod.Position, FadeColor, MenuLoad.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel7, MenuLoad.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuLoad.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel7, MenuLoad.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuLoad.Bod.Rotation, Scale2, 1.0f);
                 // Render Credits entry
                 if (selectedEntry == 3)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel6, MenuCredits.Bod.Position, FadeColor, MenuCredits.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel6, MenuCredits.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuCredits.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel6, MenuCredits.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuCredits.Bod.Rotation, Scale2, 1.0f);
                 // Render SampleBox entry
                 if (selectedEntry == 4)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexButtonSamples, MenuSamples.Bod.Position, FadeColor, MenuSamples.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexButtonSamples, MenuSamples.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuSamples.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexButtonSamples, MenuSamples.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuSamples.Bod.Rotation, Scale2, 1.0f);
                 // Render Settings entry
                 if (selectedEntry == 5)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel5, MenuSettings.Bod.Position, FadeColor, MenuSettings.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel5, MenuSettings.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuSettings.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel5, MenuSettings.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuSettings.Bod.Rotation, Scale2, 1.0f);
                 // Render Tutorial List entry
                 if (selectedEntry == 6)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel4, MenuTutorials.Bod.Position, FadeColor, MenuTutorials.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel4, MenuTutorials.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuTutorials.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel4, MenuTutorials.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuTutorials.Bod.Rotation, Scale2, 1.0f);
                 // Render Magic Box entry
                 if (selectedEntry == 7)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel3, MenuCodebox.Bod.Position, FadeColor, MenuCodebox.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel3, MenuCodebox.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuCodebox.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel3, MenuCodebox.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuCodebox.Bod.Rotation, Scale2, 1.0f);
                 //Render Other Games entry
                 if (selectedEntry == 8)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel2, MenuOtherGames.Bod.Position, FadeColor, MenuOtherGames.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel2, MenuOtherGames.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuOtherGames.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel2, MenuOtherGames.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuOtherGames.Bod.Rotation, Scale2, 1.0f);
                 // Render Exit entry
                 if (selectedEntry == 9)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel1, MenuExit.Bod.Position, FadeColor, MenuExit.Bod.Rotation, Scale2, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel1, MenuExit.Bod.Position, new Color(150, 150, 150, FadeColor.A), MenuExit.Bod.Rotation, Scale2, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.TexLabel1, MenuExit.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), MenuExit.Bod.Rotation, Scale2, 1.0f);
 
                 ResumeLeftChain.RenderSpring(false, FadeColor);
                 ResumeRightChain.RenderSpring(false, FadeColor);
@@ -305,7 +305,7 @@ namespace GameStateManagement {
                 if (selectedEntry == 0)
                     g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.ResumeTex, ResumeTile.Bod.Position, FadeColor, ResumeTile.Bod.Rotation, 1.0f, 1.0f);
                 else
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.ResumeTex, ResumeTile.Bod.Position, new Color(150, 150, 150, FadeColor.A), ResumeTile.Bod.Rotation, 1.0f, 1.0f);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.ResumeTex, ResumeTile.Bod.Position, new Color(150, 150, 150, (int)FadeColor.A), ResumeTile.Bod.Rotation, 1.0f, 1.0f);
             }
 
             if (Guide.IsTrialMode == true)

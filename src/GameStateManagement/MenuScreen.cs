@@ -159,7 +159,7 @@ namespace GameStateManagement
                 position.X += (float)TransitionPowerOffset * 512;
 
             // Draw each menu entry in turn.
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             for (int i = 0; i < menuEntries.Count; i++)
             {
                 MenuEntry menuEntry = menuEntries[i];
@@ -175,7 +175,7 @@ namespace GameStateManagement
             Vector2 titlePosition = new Vector2(426, 80);
             Vector2 titleOrigin = font.MeasureString(menuTitle) / 2;
             // The title fades with the screen's transition.
-            Color titleColor = new Color(192, 192, 192, TransitionAlpha);
+            Color titleColor = new Color(192, 192, 192, (int)TransitionAlpha);
             float titleScale = 1.25f;
 
             // The title also slides up by as much as 100 px.

@@ -139,10 +139,10 @@ namespace GameStateManagement
                                                           (int)textSize.Y + vPad * 2);
 
             // Fade the popup alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
 
-            spriteBatch.Begin();                      
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);                      
             spriteBatch.Draw(g_ContentLoader.GET.MessageBoxBackplate, backgroundRectangle, color);
             spriteBatch.DrawString(font, message, textPosition, color);
             spriteBatch.End();
@@ -214,9 +214,9 @@ namespace GameStateManagement
 
 
             // Fade the popup alpha during transitions.
-            Color color = new Color(255, 255, 255, TransitionAlpha);
+            Color color = new Color(255, 255, 255, (int)TransitionAlpha);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             Vector2 textPosition2 = CastleCrushers.Cameras.g_Camera.GET.ScreenSizeDiv2;
             textPosition2.X -= g_ContentLoader.GET.GuestBackplate.Width / 2;

@@ -89,7 +89,7 @@ namespace GameStateManagement
             // fade does not dim it.
             if (g_Constants.GET.TrialQuit)
             {
-                ScreenManager.SpriteBatch.Begin();
+                ScreenManager.SpriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 CastleCrushers.Cameras.g_Camera.GET.RenderSprite(g_ContentLoader.GET.BtoQuit, CastleCrushers.Cameras.g_Camera.GET.ScreenSizeDiv2 + new Vector2(0, 240), .01f);
                 

@@ -57,7 +57,7 @@ namespace GameStateManagement
             byte fade = TransitionAlpha;
             spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
 
-            spriteBatch.Draw(g_ContentLoader.GET.PresentsTexture, fullscreen, new Color(255, 255, 255, fade));
+            spriteBatch.Draw(g_ContentLoader.GET.PresentsTexture, fullscreen, new Color(255, 255, 255, (int)fade));
 
             spriteBatch.End();
         }

@@ -1,5 +1,4 @@
 using Microsoft.Xna.Framework;
-using CyviRex.Phys.Colliders;
 
 
 namespace GameStateManagement

@@ -7,11 +7,7 @@ using CyviRex.Phys.Factories;
 using CyviRex.Phys;
 using g_Constants = CastleCrushers.Source.g_Constants;
 using Math = System.Math;
-using Color = Microsoft.Xna.Framework.Graphics.Color;
-using CStyle = StackIt.Code.MenuContainerObjectStyle;
-using CType = StackIt.Code.MenuContainerObjectType;
-using CastleCrushers.Menus;
-using WindowManagement;
+using Color = Microsoft.Xna.Framework.Color;
 using g_Camera = CastleCrushers.Cameras.g_Camera;
 
 namespace GameStateManagement

@@ -6,8 +6,6 @@ using Microsoft.Xna.Framework.Input;
 using CyviRex.Phys;
 using CyviRex.Phys.Dynamics;
 using CyviRex.Phys.Collisions;
-using CyviRex.Phys.Math;
-using CyviRex.Phys.Shared;
 using Library.Profiling;
 
 namespace GameStateManagement

@@ -253,7 +253,7 @@ namespace OtherGamesReflectionsName
             spriteBatch.End();
 
             //for the advertisemenmt sctual sprites
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             //to draw an overly starting at the end other wised it gets drawn behind the middle one
             for (int i = g_ContentLoader.GET.AdvertisementSprites.Length - 1; i >= 0; i--)

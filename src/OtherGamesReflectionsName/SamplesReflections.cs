@@ -179,7 +179,7 @@ namespace OtherGamesReflectionsName
             effect.End();
             spriteBatch.End();
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             for (int i = g_ContentLoader.GET.SampleSprites.Length - 1; i >= 0; i--)
             {
                 // Sprites 3 and 4 are always drawn darkened, whether or not the game is in trial

@@ -17,7 +17,6 @@ using CyviRex.Phys.Dynamics.Springs;
 using CyviRex.Phys.Collisions;
 using CyviRex.Phys.Controllers;
 using Library.Helper;
-using CyviRex.Phys.Content;
 using CastleCrushers.Cameras;
 using Microsoft.Xna.Framework.Content;
 using System.Xml.Serialization;
@@ -602,7 +601,7 @@ namespace PhysicsObjects
 
             this.SetupParticlePolygon(ref this.Geo[0].localVertices);
 
-            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Microsoft.Xna.Framework.Graphics.Color(1f,1f,1f,1f), new Microsoft.Xna.Framework.Graphics.Color(0f,0f,0f,0.8f), 3f, 0.5f,Tutorials.Source.TextureType.WornMetal);
+            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Color(1f,1f,1f,1f), new Color(0f,0f,0f,0.8f), 3f, 0.5f,Tutorials.Source.TextureType.WornMetal);
                 
             this.Brush.Load(CastleCrushers.Cameras.g_Camera.GET.Graphics.GraphicsDevice);
             this.Types = new List<PhysicsTypes>(0);
@@ -637,7 +636,7 @@ namespace PhysicsObjects
 
             this.SetupParticlePolygon(ref this.Geo[0].localVertices);
 
-            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Microsoft.Xna.Framework.Graphics.Color(1f, 1f, 1f, 1f), new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
+            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Color(1f, 1f, 1f, 1f), new Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
 
             this.Brush.Load(CastleCrushers.Cameras.g_Camera.GET.Graphics.GraphicsDevice);
             this.Types = new List<PhysicsTypes>(0);
@@ -669,7 +668,7 @@ namespace PhysicsObjects
 
             this.SetupParticlePolygon(ref this.Geo[0].localVertices);
 
-            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Microsoft.Xna.Framework.Graphics.Color(1f, 1f, 1f, 1f), new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 1f, 0f), 1f, 0.5f, Tutorials.Source.TextureType.WornMetal);
+            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Color(1f, 1f, 1f, 1f), new Color(0f, 0f, 1f, 0f), 1f, 0.5f, Tutorials.Source.TextureType.WornMetal);
 
             this.Brush.Load(CastleCrushers.Cameras.g_Camera.GET.Graphics.GraphicsDevice);
             this.Types = new List<PhysicsTypes>(0);
@@ -704,7 +703,7 @@ namespace PhysicsObjects
 
             this.SetupParticlePolygon(ref this.Geo[0].localVertices);
 
-            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Microsoft.Xna.Framework.Graphics.Color(1f, 1f, 1f, 1f), new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
+            this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Color(1f, 1f, 1f, 1f), new Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
 
             this.Brush.Load(CastleCrushers.Cameras.g_Camera.GET.Graphics.GraphicsDevice);
             this.Types = new List<PhysicsTypes>(0);
@@ -743,7 +742,7 @@ namespace PhysicsObjects
 
 
 
-           this.Brush = new PolygonBrush(VerticesCache, new Microsoft.Xna.Framework.Graphics.Color(1f, 1f, 1f, 1f), new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
+           this.Brush = new PolygonBrush(VerticesCache, new Color(1f, 1f, 1f, 1f), new Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
 
             this.Brush.Load(CastleCrushers.Cameras.g_Camera.GET.Graphics.GraphicsDevice);
 
@@ -823,7 +822,7 @@ namespace PhysicsObjects
             this.Bod.Position = in_Verts.GetCentroid();
 
 
-            this.Brush = new PolygonBrush(in_Verts, new Microsoft.Xna.Framework.Graphics.Color(1f, 1f, 1f, 1f), new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
+            this.Brush = new PolygonBrush(in_Verts, new Color(1f, 1f, 1f, 1f), new Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
 
             this.Brush.Load(CastleCrushers.Cameras.g_Camera.GET.Graphics.GraphicsDevice);
 
@@ -970,7 +969,7 @@ namespace PhysicsObjects
                     this.Geo.Add(GeomFactory.Instance.CreateSATRectangleGeom(this.Bod, in_Size.X, in_Size.Y, in_PhysicsSimulator));
                     this.Bod.Position = in_Position;
                     
-                    this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Microsoft.Xna.Framework.Graphics.Color(1f, 1f, 1f, 1f), new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
+                    this.Brush = new PolygonBrush(this.Geo[0].localVertices, new Color(1f, 1f, 1f, 1f), new Color(0f, 0f, 0f, 0.8f), 3f, 0.5f, Tutorials.Source.TextureType.WornMetal);
                 
                     this.Brush.Load(CastleCrushers.Cameras.g_Camera.GET.Graphics.GraphicsDevice);
                      this.Bod.ActivationDistance = this.Geo[0].localVertices.GetLengthOfLongestVert() * 1.05f; //5% tolerance
@@ -1011,7 +1010,7 @@ namespace PhysicsObjects
 
                 
 
-                    this.Brush = new PolygonBrush(this.PointGravityGeo.localVertices, new Microsoft.Xna.Framework.Graphics.Color(0f, 1f, 1f, 0.2f), new Microsoft.Xna.Framework.Graphics.Color(0f, 0f, 0f, 0.3f), 2f, 0.5f, Tutorials.Source.TextureType.WornMetal);
+                    this.Brush = new PolygonBrush(this.PointGravityGeo.localVertices, new Color(0f, 1f, 1f, 0.2f), new Color(0f, 0f, 0f, 0.3f), 2f, 0.5f, Tutorials.Source.TextureType.WornMetal);
                     this.Brush.Load(g_Camera.GET.Graphics.GraphicsDevice);
 
                     this.Types = new List<PhysicsTypes>(0);
@@ -1950,7 +1949,7 @@ namespace PhysicsObjects
             
         }
         
-        public void AddParticleEmitter(ParticleType in_Type, Microsoft.Xna.Framework.Graphics.Color in_Color, float in_Amount, float in_Size)
+        public void AddParticleEmitter(ParticleType in_Type, Color in_Color, float in_Amount, float in_Size)
         {
             if (this.Emitters == null)
             {
@@ -2475,7 +2474,7 @@ namespace PhysicsObjects
         /// </summary>
         /// <param name="in_Color"></param>
         /// <returns></returns>
-        public Microsoft.Xna.Framework.Graphics.Color ConvertToSelectionColor(Microsoft.Xna.Framework.Graphics.Color in_Color)
+        public Color ConvertToSelectionColor(Color in_Color)
         {
 
 
@@ -2487,7 +2486,7 @@ namespace PhysicsObjects
                 Difference.Y = Math.Abs(Difference.Y);
                 Difference.Z = Math.Abs(Difference.Z);
 
-                return new Microsoft.Xna.Framework.Graphics.Color(Difference);
+                return new Color(Difference);
 
 
         }
@@ -2537,7 +2536,7 @@ namespace PhysicsObjects
 
                     if (Brush != null)
                     {
-                        Brush.Render(in_Position, Bod.Rotation, new Microsoft.Xna.Framework.Graphics.Color((byte)210, (byte)210, (byte)210, (byte)220), new Microsoft.Xna.Framework.Graphics.Color((byte)210, (byte)210, (byte)210, (byte)220));
+                        Brush.Render(in_Position, Bod.Rotation, new Color((byte)210, (byte)210, (byte)210, (byte)220), new Color((byte)210, (byte)210, (byte)210, (byte)220));
                     }
 
 
@@ -2664,7 +2663,7 @@ namespace PhysicsObjects
                 }
                 else
                 {
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpritePin, this.Pin.Anchor, Microsoft.Xna.Framework.Graphics.Color.White, this.Pin.Body1.Rotation, 0.125f, 1);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpritePin, this.Pin.Anchor, Color.White, this.Pin.Body1.Rotation, 0.125f, 1);
                 }
             }
             else
@@ -2675,7 +2674,7 @@ namespace PhysicsObjects
                 }
                 else
                 {
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpritePin, this.Pin.CurrentAnchor, Microsoft.Xna.Framework.Graphics.Color.White, this.Pin.Body1.Rotation, 0.125f, 1); //Static Body 1 Could turn into null body Lost the Bodies Map
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpritePin, this.Pin.CurrentAnchor, Color.White, this.Pin.Body1.Rotation, 0.125f, 1); //Static Body 1 Could turn into null body Lost the Bodies Map
                 }
             }
         }
@@ -2690,7 +2689,7 @@ namespace PhysicsObjects
                 }
                 else
                 {
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpritePinFixed, this.FixedPin.Anchor, Microsoft.Xna.Framework.Graphics.Color.White, 0, 0.125f, 1);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpritePinFixed, this.FixedPin.Anchor, Color.White, 0, 0.125f, 1);
                 }
             }
         }
@@ -2705,7 +2704,7 @@ namespace PhysicsObjects
                 }
                 else
                 {
-                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpriteMotorSpin, this.UnfixedMotor.AnchorPoint, Microsoft.Xna.Framework.Graphics.Color.White, this.UnfixedMotor.TargetBod.Rotation, 0.125f, 1);
+                    g_Camera.GET.RenderSpriteScaledRotatedColored(g_ContentLoader.GET.JointSpriteMotorSpin, this.UnfixedMotor.AnchorPoint, Color.White, this.UnfixedMotor.TargetBod.Rotation, 0.125f, 1);
 
                 }
             }

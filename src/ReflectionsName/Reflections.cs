@@ -127,34 +127,34 @@ namespace ReflectionsName
                 case 0:
                 case 1:
                 case 2:
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundEasy, 1.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundMedium, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundHard, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundCar, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundEasy, 1.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundMedium, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundHard, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundCar, 0.0f, FadeSpeed);
                     break;
                 case 3:
                 case 4:
                 case 5:
                 case 6:
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundEasy, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundMedium, 1.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundHard, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundCar, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundEasy, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundMedium, 1.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundHard, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundCar, 0.0f, FadeSpeed);
                     break;
                 case 7:
                 case 8:
                 case 9:
                 case 10:
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundEasy, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundMedium, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundHard, 1.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundCar, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundEasy, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundMedium, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundHard, 1.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundCar, 0.0f, FadeSpeed);
                     break;
                 case 11:
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundEasy, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundMedium, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundHard, 0.0f, FadeSpeed);
-                    HazzahMath.GET.TweenTowards(ref AlphaBackgroundCar, 1.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundEasy, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundMedium, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundHard, 0.0f, FadeSpeed);
+                    PeldezaMath.GET.TweenTowards(ref AlphaBackgroundCar, 1.0f, FadeSpeed);
                     break;
             }
 
@@ -204,13 +204,13 @@ namespace ReflectionsName
                         TutorialVideoPlayers[i].IsLooped = false;
                     }
 
-                    HazzahMath.GET.TweenTowards(ref TutorialVideoShadows[i], 1.0f, 0.1f);
+                    PeldezaMath.GET.TweenTowards(ref TutorialVideoShadows[i], 1.0f, 0.1f);
                 }
                 else
                 {
                     TutorialVideoPlayers[i].IsMuted = false;
                     TutorialVideoPlayers[i].IsLooped = false;
-                    HazzahMath.GET.TweenTowards(ref TutorialVideoShadows[i], 0f, 0.1f);
+                    PeldezaMath.GET.TweenTowards(ref TutorialVideoShadows[i], 0f, 0.1f);
                 }
             }
 
@@ -295,7 +295,7 @@ namespace ReflectionsName
                 effect = g_ContentLoader.MainMenuContent.Load<Effect>("Ad Things/LinearFade");
                 g_ContentLoader.GET.LoadMainMenuSprites();
             }
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(g_ContentLoader.GET.BackdropEasy, Vector2.Zero, new Color(255, 255, 255, AlphaBackgroundEasy));
             spriteBatch.Draw(g_ContentLoader.GET.BackdropMedium, Vector2.Zero, new Color(255, 255, 255, AlphaBackgroundMedium));
             spriteBatch.Draw(g_ContentLoader.GET.BackdropHard, Vector2.Zero, new Color(255, 255, 255, AlphaBackgroundHard));
@@ -360,7 +360,7 @@ namespace ReflectionsName
             effect.End();
             spriteBatch.End();
 
-            spriteBatch.Begin();//all the actual sprites
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);//all the actual sprites
             for (int i = 11; i >= 0; --i)
             {
                 if (i >= currentSpriteIndex)
@@ -375,7 +375,7 @@ namespace ReflectionsName
             spriteBatch.End();
 
             //new batch for text so it doesn't fade
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             for (int i = 11; i >= 0; --i)
             {
                 Vector2 offset = new Vector2(g_ContentLoader.GET.ReflectionSprites[i].Position.X + VideoOffset.X, g_ContentLoader.GET.ReflectionSprites[i].Position.Y + VideoOffset.Y);

@@ -15,8 +15,6 @@ using System.Xml.Serialization;
 using CyviRex.Phys.Collisions;
 using CyviRex.Phys.Factories;
 using CyviRex.Phys.Dynamics;
-using ProjectMercury.Renderer;
-using ProjectMercury.Modifiers;
 using ProjectMercury.Emitters;
 
 

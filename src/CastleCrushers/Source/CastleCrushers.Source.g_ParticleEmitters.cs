@@ -11,9 +11,6 @@ using ProjectMercury;
 using ProjectMercury.Emitters;
 using ProjectMercury.Renderers;
 using ParticleEffect = ProjectMercury.ParticleEffect;
-using CastleCrushers.PeldezaUtil_Source;
-using CastleCrushers.Settings;
-using DebugDrawing_;
 
 namespace CastleCrushers.Source
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CyviRex.Phys.Colliders;
 using CyviRex.Phys.Dynamics;
 
 namespace CyviRex.Phys

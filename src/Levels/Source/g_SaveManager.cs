@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Storage;
-using RalriDor.ContentLoaderSystem.Sound;
 using Library.Editor_Objects;
 using PhysicsObjects;
 using Microsoft.Xna.Framework.Input;

@@ -7,7 +7,6 @@ using PhysicsObjects;
 using CyviRex.Phys;
 using CyviRex.Phys.Dynamics;
 using CyviRex.Phys.Dynamics.Joints;
-using CyviRex.Phys.Dynamics.Contacts;
 using CyviRex.Phys.Controllers;
 using Library;
 using Library.Helper;

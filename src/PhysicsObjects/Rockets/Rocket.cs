@@ -1,10 +1,8 @@
 using System;
 using Microsoft.Xna.Framework;
-using CyviRex.Phys.Colliders;
 using CyviRex.Phys;
 using Microsoft.Xna.Framework.Graphics;
 using CyviRex;
-using CastleCrushers.SpriteClasses;
 using CyviRex.Phys.Dynamics;
 using CastleCrushers.Source;
 using CastleCrushers;
