@@ -6,6 +6,7 @@ namespace PhysicsObjects.Components
     public enum ControllerObjectDirection
     {
         Forward = 0,
+        Positive = Forward,
         Backward = 1,
         MAX = 2,
     }

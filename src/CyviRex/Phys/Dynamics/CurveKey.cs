@@ -1,0 +1,10 @@
+namespace CyviRex.Phys.Dynamics
+{
+    /// <summary>A key of a CurveKeyCollection, ordered by Position.</summary>
+    public class CurveKey
+    {
+        public float Position;
+        public float Value;
+        public CurveContinuity Continuity;
+    }
+}
