@@ -71,16 +71,6 @@ namespace Microsoft.Xna.Framework.Graphics
             BackBufferCopier.Request(resolveTarget);
         }
 
-        public static void SetProcessorAffinity(this Thread thread, params int[] hardwareThreads)
-        {
-            // Xbox 360 only: a PC schedules threads itself.
-        }
-
-        extension(GameTime gameTime)
-        {
-            public TimeSpan ElapsedRealTime => gameTime.ElapsedGameTime;
-        }
-
         extension(GraphicsDeviceManager graphics)
         {
             public ShaderProfile MinimumPixelShaderProfile
@@ -140,5 +130,27 @@ namespace Microsoft.Xna.Framework.Graphics
         static readonly PropertyInfo instance = typeof(Game).GetProperty("Instance", BindingFlags.Static | BindingFlags.NonPublic);
 
         internal static Game Get() => instance?.GetValue(null) as Game;
+    }
+}
+
+namespace Microsoft.Xna.Framework
+{
+    public static class Xna31GameTimeExtensions
+    {
+        extension(GameTime gameTime)
+        {
+            public TimeSpan ElapsedRealTime => gameTime.ElapsedGameTime;
+        }
+    }
+}
+
+namespace System.Threading
+{
+    public static class Xna31ThreadExtensions
+    {
+        public static void SetProcessorAffinity(this Thread thread, params int[] hardwareThreads)
+        {
+            // Xbox 360 only: a PC schedules threads itself.
+        }
     }
 }

@@ -49,6 +49,8 @@ namespace CCNAMESPACE
             Program.SunGame = this;
             Components.Add(new Microsoft.Xna.Framework.GamerServices.GamerServicesComponent(this));
             Components.Add(new StorageDeviceManager(this));
+            StorageDeviceManager.GET.DeviceDisconnected += DeviceDisconnected;
+            StorageDeviceManager.GET.DeviceSelectorCanceled += DeviceSelectorCanceled;
             Components.Add(new ProfilerComponent(this));
             Textor.GET.StartUp(); // initializes the Text class so we can see the pretty text
             // Components added here are initialized and updated in the order they were added.

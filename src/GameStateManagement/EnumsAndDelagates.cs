@@ -23,6 +23,7 @@ namespace GameStateManagement
     public enum EditorPlaceState
     {
         SELECTOBJECTS = 0,
+        NONE = SELECTOBJECTS,
         SPRING = 1,
         PIN = 2,
         SPINMOTOR = 3,
@@ -52,6 +53,8 @@ namespace GameStateManagement
     public enum EditorSpawnObjectState
     {
         DONE = 0,
+        NONE = DONE,
+        SPAWN = DONE,
         BEGIN = 1,
         HALFWAY = 2,
         MAX_STATES = 3,

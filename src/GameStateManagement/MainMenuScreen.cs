@@ -18,7 +18,6 @@ namespace GameStateManagement {
     using Levels.Source.Save_and_load_system;
     using Tutorials.Source;
     using TutorialstateManagement;
-    using CasstleCrushers.Code;
     using CastleCrushers.Cameras;
     using CastleCrushers.Source;
     using CCNAMESPACE;
@@ -26,9 +25,7 @@ namespace GameStateManagement {
     using SpaceGame;
     using PhysicsObjects;
     using CyviRex.Phys;
-    using stackitnamespace;
     using StackIt.Code;
-    using Library.World;
 
     #endregion
 

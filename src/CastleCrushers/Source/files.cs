@@ -9,7 +9,9 @@ namespace CastleCrushers.Source
         BUSY = 0,
         RUNNING = 1,
         EDITING = 2,
+        EDITOR = EDITING,
         MENU = 3,
+        TESTING = MENU,
         SAVING = 4,
         LOADING = 5,
         MAX_STATES = 6,
@@ -45,5 +47,6 @@ namespace CastleCrushers.Source
         GrassyPlains = 1,
         Space = 2,
         MAXWORLDTYPES = 3,
+        Moon = 4,
     }
 }

@@ -84,6 +84,12 @@ namespace CastleCrushers.Source
         public GamerProfile SignedInPlayer;
         public SignedInGamer SignedInGamer;
 
+        /// <summary>The editor's states under the names the tutorial code uses.</summary>
+        public static class EditorMode
+        {
+            public const EditorStateType EDIT = EditorStateType.EDITING;
+        }
+
         public EditorStateType EditorState
         {
             get
