@@ -117,6 +117,9 @@ namespace CCNAMESPACE
         private void PrepareDeviceSettings(object sender, PreparingDeviceSettingsEventArgs e)
         {
             e.GraphicsDeviceInformation.PresentationParameters.RenderTargetUsage = RenderTargetUsage.PlatformContents;
+            // XNA only multisampled where the device could; MonoGame asks for 32 samples and fails to
+            // start where they are not there, so the back buffer is not multisampled.
+            e.GraphicsDeviceInformation.PresentationParameters.MultiSampleCount = 0;
         }
 
         /// <summary>
