@@ -58,6 +58,34 @@ namespace Game.Tests
             RunUntil(() => false, seconds);
         }
 
+        public bool SawIntro, SawLoading, SawError, ReachedMainMenu;
+
+        /// <summary>
+        /// Runs the game from its start until the main menu is up, noting the screens it went
+        /// through; the tests that need the game's content loaded start from there.
+        /// </summary>
+        public void StartToMainMenu()
+        {
+            if (ReachedMainMenu)
+                return;
+            ReachedMainMenu = RunUntil(() =>
+            {
+                SawIntro |= TopScreen is IntroScreen;
+                SawLoading |= TopScreen is LoadingScreen;
+                SawError |= ScreenManager.GET.screens.OfType<ErrorScreen>().Any();
+                return TopScreen is MainMenuScreen && TopScreen.ScreenState == ScreenState.Active;
+            }, 60);
+        }
+
+        /// <summary>Goes from the main menu into the editor with its first entry (New, or Resume).</summary>
+        public bool EnterEditor()
+        {
+            StartToMainMenu();
+            if (!(TopScreen is EditorScreen))
+                Press(0);
+            return RunUntil(() => TopScreen is EditorScreen && TopScreen.ScreenState == ScreenState.Active, 30);
+        }
+
         public GameScreen TopScreen
         {
             get { return ScreenManager.GET.screens.LastOrDefault(); }

@@ -17,18 +17,11 @@ namespace Game.Tests
         [Fact]
         public void TheGameGoesThroughPresentsIntroAndLoadingToTheMainMenu()
         {
-            bool sawIntro = false, sawLoading = false, sawError = false;
-            bool reached = game.RunUntil(() =>
-            {
-                sawIntro |= game.TopScreen is IntroScreen;
-                sawLoading |= game.TopScreen is LoadingScreen;
-                sawError |= ScreenManager.GET.screens.OfType<ErrorScreen>().Any();
-                return game.TopScreen is MainMenuScreen && game.TopScreen.ScreenState == ScreenState.Active;
-            }, 60);
+            game.StartToMainMenu();
 
-            Assert.True(reached, "the main menu is the top screen");
-            Assert.True(sawIntro && sawLoading);
-            Assert.False(sawError);
+            Assert.True(game.ReachedMainMenu, "the main menu is the top screen");
+            Assert.True(game.SawIntro && game.SawLoading);
+            Assert.False(game.SawError);
         }
     }
 }

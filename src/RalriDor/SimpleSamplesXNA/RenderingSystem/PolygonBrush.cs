@@ -12,7 +12,7 @@ namespace RalriDor.SimpleSamplesXNA.RenderingSystem
     /// <summary>
     /// Draws a body's outline filled with one of the object textures (none for
     /// TextureType.MaxTypes) and tinted with its colour, with a border, in world space through
-    /// the camera. The fill is rasterized once into a texture; drawing uses a batch of its own
+    /// the camera. The fill is rasterized into a texture when first drawn; drawing uses a batch of its own
     /// with the screen transform worked out here, so an open HUD batch around it is left as it
     /// was. Levels are saved by serializing brushes, so the settings are public.
     /// </summary>
@@ -82,7 +82,6 @@ namespace RalriDor.SimpleSamplesXNA.RenderingSystem
                 pixel = new Texture2D(graphicsDevice, 1, 1);
                 pixel.SetData(new[] { Color.White });
             }
-            BuildFill(graphicsDevice, MyTexture != TextureType.MaxTypes);
         }
 
         /// <summary>The colours are applied as the brush is drawn, so nothing needs rebuilding.</summary>
