@@ -53,6 +53,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WhatTheEditorPlacesCanBePickedAtOnceWhilePhysicsIsPaused()
+        {
+            PhysicsSimulator world = World(250);
+            world.Enabled = false;
+            Geom box = Box(world, new Vector2(100, 100), 40, 40, false);
+
+            Assert.Same(box, world.Collide(new Vector2(110, 90), world));
+            Assert.Same(box.Body, world.FindBodyFromID(box.Body.id, false));
+            Assert.Empty(world.CollideAll(new Vector2(150, 100), world));
+
+            world.Update(0.01f);
+            Assert.Equal(new Vector2(100, 100), box.Body.Position);
+
+            world.Remove(box);
+            Assert.Null(world.Collide(new Vector2(110, 90), world));
+        }
+
+        [Fact]
         public void TwoPolygonsCollideAndSeparateWithoutGainingEnergy()
         {
             PhysicsSimulator world = World(0);

@@ -10,8 +10,8 @@ using CyviRex.Phys.Dynamics.Springs;
 namespace CyviRex.Phys
 {
     /// <summary>
-    /// A 2D impulse engine in pixels, seconds and radians. What is added joins the world at the
-    /// next Update, but can be found at once through the queries that look at the add list.
+    /// A 2D impulse engine in pixels, seconds and radians. What is added joins the world at once,
+    /// or, when added during a step, as the step ends.
     /// </summary>
     public class PhysicsSimulator
     {
@@ -62,22 +62,34 @@ namespace CyviRex.Phys
         public SpringList SpringList { get; private set; }
         public ControllerList ControllerList { get; private set; }
 
-        static void Queue<T>(T item, List<T> live, List<T> toAdd, List<T> toRemove)
+        // While a step runs (collision callbacks may add or remove), changes wait for its end;
+        // otherwise they take effect at once, so the editor finds what it has just placed.
+        bool stepping;
+
+        void Queue<T>(T item, List<T> live, List<T> toAdd, List<T> toRemove, System.Action<T> add)
         {
             toRemove.Remove(item);
-            if (!live.Contains(item) && !toAdd.Contains(item))
+            if (live.Contains(item) || toAdd.Contains(item))
+                return;
+            if (stepping)
                 toAdd.Add(item);
+            else
+                add(item);
         }
 
-        static void Unqueue<T>(T item, List<T> live, List<T> toAdd, List<T> toRemove)
+        void Unqueue<T>(T item, List<T> live, List<T> toAdd, List<T> toRemove, System.Action<T> remove)
         {
             toAdd.Remove(item);
-            if (live.Contains(item) && !toRemove.Contains(item))
+            if (!live.Contains(item) || toRemove.Contains(item))
+                return;
+            if (stepping)
                 toRemove.Add(item);
+            else
+                remove(item);
         }
 
-        public void Add(Body body) { lock (sync) Queue(body, BodyList, bodiesToAdd, bodiesToRemove); }
-        public void Add(Geom geom) { lock (sync) Queue(geom, GeomList, geomsToAdd, geomsToRemove); }
+        public void Add(Body body) { lock (sync) Queue(body, BodyList, bodiesToAdd, bodiesToRemove, BodyList.Add); }
+        public void Add(Geom geom) { lock (sync) Queue(geom, GeomList, geomsToAdd, geomsToRemove, GeomList.Add); }
 
         public void Add(List<Geom> geoms)
         {
@@ -89,7 +101,7 @@ namespace CyviRex.Phys
         {
             lock (sync)
             {
-                Queue(joint, JointList, jointsToAdd, jointsToRemove);
+                Queue(joint, JointList, jointsToAdd, jointsToRemove, JointList.Add);
                 if (joint is FixedRevoluteJoint)
                     lock (FixedRevoluteJoint.InWorld)
                         if (!FixedRevoluteJoint.InWorld.Contains((FixedRevoluteJoint)joint))
@@ -107,7 +119,7 @@ namespace CyviRex.Phys
                         fixedSprings.Add((FixedLinearSpring)spring);
                 }
                 else
-                    Queue(spring, SpringList, springsToAdd, springsToRemove);
+                    Queue(spring, SpringList, springsToAdd, springsToRemove, SpringList.Add);
             }
         }
 
@@ -115,11 +127,16 @@ namespace CyviRex.Phys
         {
             lock (sync)
                 if (!ControllerList.Contains(controller) && !controllersToAdd.Contains(controller))
-                    controllersToAdd.Add(controller);
+                {
+                    if (stepping)
+                        controllersToAdd.Add(controller);
+                    else
+                        ControllerList.Add(controller);
+                }
         }
 
-        public void Remove(Body body) { lock (sync) Unqueue(body, BodyList, bodiesToAdd, bodiesToRemove); }
-        public void Remove(Geom geom) { lock (sync) Unqueue(geom, GeomList, geomsToAdd, geomsToRemove); }
+        public void Remove(Body body) { lock (sync) Unqueue(body, BodyList, bodiesToAdd, bodiesToRemove, BodyList.Remove); }
+        public void Remove(Geom geom) { lock (sync) Unqueue(geom, GeomList, geomsToAdd, geomsToRemove, g => GeomList.Remove(g)); }
 
         public void Remove(List<Geom> geoms)
         {
@@ -131,7 +148,7 @@ namespace CyviRex.Phys
         {
             lock (sync)
             {
-                Unqueue(joint, JointList, jointsToAdd, jointsToRemove);
+                Unqueue(joint, JointList, jointsToAdd, jointsToRemove, j => JointList.Remove(j));
                 if (joint is FixedRevoluteJoint)
                     lock (FixedRevoluteJoint.InWorld)
                         FixedRevoluteJoint.InWorld.Remove((FixedRevoluteJoint)joint);
@@ -145,7 +162,7 @@ namespace CyviRex.Phys
                 if (spring is FixedLinearSpring)
                     fixedSprings.Remove((FixedLinearSpring)spring);
                 else
-                    Unqueue(spring, SpringList, springsToAdd, springsToRemove);
+                    Unqueue(spring, SpringList, springsToAdd, springsToRemove, SpringList.Remove);
             }
         }
 
@@ -237,47 +254,61 @@ namespace CyviRex.Phys
                 ProcessAddsAndRemoves();
                 if (!Enabled || dt <= 0)
                     return;
-                float inverseDt = 1f / dt;
-
-                foreach (Controller controller in ControllerList)
+                stepping = true;
+                try
                 {
-                    if (!controller.Enabled)
-                        continue;
-                    controller.Validate();
-                    controller.Update(dt, dt);
+                    Step(dt);
                 }
-
-                HashSet<Body> live = new HashSet<Body>(BodyList);
-                foreach (Spring spring in SpringList)
-                    if (spring.Enabled && spring.IsLive())
-                        spring.Update();
-                foreach (FixedLinearSpring spring in fixedSprings)
-                    if (spring.Enabled && spring.IsLive())
-                        spring.Update();
-
-                foreach (Body body in BodyList)
-                    body.IntegrateVelocity(Gravity, dt);
-
-                List<Arbiter> touching = Collide(live);
-                List<Joint> joints = JointList.FindAll(j => j.Enabled && j.IsLive());
-
-                foreach (Arbiter arbiter in touching)
-                    arbiter.PreStep(inverseDt, BiasFactor, AllowedPenetration);
-                foreach (Joint joint in joints)
-                    joint.PreStep(inverseDt);
-                for (int i = 0; i < Iterations; i++)
+                finally
                 {
-                    foreach (Arbiter arbiter in touching)
-                        arbiter.ApplyImpulse();
-                    foreach (Joint joint in joints)
-                        joint.Update();
+                    stepping = false;
                 }
-                foreach (Joint joint in joints)
-                    joint.CheckBreak();
-
-                foreach (Body body in BodyList)
-                    body.IntegratePosition(dt);
+                ProcessAddsAndRemoves();
             }
+        }
+
+        void Step(float dt)
+        {
+            float inverseDt = 1f / dt;
+
+            foreach (Controller controller in ControllerList)
+            {
+                if (!controller.Enabled)
+                    continue;
+                controller.Validate();
+                controller.Update(dt, dt);
+            }
+
+            HashSet<Body> live = new HashSet<Body>(BodyList);
+            foreach (Spring spring in SpringList)
+                if (spring.Enabled && spring.IsLive())
+                    spring.Update();
+            foreach (FixedLinearSpring spring in fixedSprings)
+                if (spring.Enabled && spring.IsLive())
+                    spring.Update();
+
+            foreach (Body body in BodyList)
+                body.IntegrateVelocity(Gravity, dt);
+
+            List<Arbiter> touching = Collide(live);
+            List<Joint> joints = JointList.FindAll(j => j.Enabled && j.IsLive());
+
+            foreach (Arbiter arbiter in touching)
+                arbiter.PreStep(inverseDt, BiasFactor, AllowedPenetration);
+            foreach (Joint joint in joints)
+                joint.PreStep(inverseDt);
+            for (int i = 0; i < Iterations; i++)
+            {
+                foreach (Arbiter arbiter in touching)
+                    arbiter.ApplyImpulse();
+                foreach (Joint joint in joints)
+                    joint.Update();
+            }
+            foreach (Joint joint in joints)
+                joint.CheckBreak();
+
+            foreach (Body body in BodyList)
+                body.IntegratePosition(dt);
         }
 
         void ProcessAddsAndRemoves()
