@@ -16,7 +16,7 @@ namespace Microsoft.Xna.Framework.Storage
         public StorageContainer OpenContainer(string titleName)
         {
             string game = (Assembly.GetEntryAssembly() ?? typeof(StorageDevice).Assembly).GetName().Name;
-            string path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), game, titleName);
+            string path = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), game, titleName);
             Directory.CreateDirectory(path);
             return new StorageContainer(path);
         }

@@ -1,13 +1,15 @@
 using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
+using Levels.Source.Save_and_load_system;
 using StackIt.Code;
 
 namespace GameStateManagement
 {
     /// <summary>
-    /// Shows the intro picture after the presents splash, then goes on to the main menu through
-    /// a loading screen, when A, Start or Enter is pressed or after a few seconds.
+    /// Shows the intro picture after the presents splash, then asks for the storage device and goes
+    /// on to the main menu through a loading screen, when A, Start or Enter is pressed or after a
+    /// few seconds.
     /// </summary>
     class IntroScreen : MenuScreen
     {
@@ -46,6 +48,8 @@ namespace GameStateManagement
             if (leaving)
                 return;
             leaving = true;
+            // As at a console's press-start screen, the player chooses where the game saves.
+            StorageDeviceManager.GET.PromptForDevice();
             ScreenManager.AddScreen(new LoadingScreen(new MainMenuScreen(), ContentType.MainMenu));
             ExitScreen();
         }
