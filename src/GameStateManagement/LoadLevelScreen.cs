@@ -279,21 +279,20 @@ namespace GameStateManagement
                         // 140 pixels. With ScrollCounter at 2.0, slot 2 is drawn at y = 100 + 400
                         // - 280 = 220.
                         Vector2 DrawLocation = new Vector2(310, 100 + (200 * i) - (140 * ScrollCounter));
-                        ScreenManager.SpriteBatch.DrawString(g_ContentLoader.GET.GameFont, "Save Slot : " + DataNames[i], DrawLocation + new Vector2(23, 13), in_Color, 0.0f, Vector2.Zero, 0.5f, SpriteEffects.None, 1.0f);
+                        ScreenManager.SpriteBatch.DrawString(g_ContentLoader.GET.GameFont, "Save Slot : " + DataText, DrawLocation + new Vector2(23, 13), in_Color, 0.0f, Vector2.Zero, 0.5f, SpriteEffects.None, 1.0f);
                         ScreenManager.SpriteBatch.DrawString(g_ContentLoader.GET.GameFont, "Object Count : " + DataObjectCount[i], DrawLocation + new Vector2(288, 75), in_Color, 0.0f, Vector2.Zero, 0.5f, SpriteEffects.None, 1.0f);
                         ScreenManager.SpriteBatch.DrawString(g_ContentLoader.GET.GameFont, "Saved At : " + DataDateSaved[i], DrawLocation + new Vector2(288, 110), in_Color, 0.0f, Vector2.Zero, 0.5f, SpriteEffects.None, 1.0f);
                         ScreenManager.SpriteBatch.DrawString(g_ContentLoader.GET.GameFont, "Time Spent : " + DataTimeSpent[i], DrawLocation + new Vector2(288, 145), in_Color, 0.0f, Vector2.Zero, 0.5f, SpriteEffects.None, 1.0f);
 
 
-                        // Each preview is drawn in two bands. Source rows 76 to 143 go above the
-                        // offset point and rows 0 to 75 go below it, so the two halves of the
-                        // image appear swapped on screen.
-                        Rectangle SourceRect = new Rectangle(0, 0, 256, 76);
-                        Rectangle CutRect = new Rectangle(0, 76, 256, 68);
+                        // Each preview is drawn in two bands: source rows 0 to 75 above rows 76 to
+                        // 143, in the order the picture was taken.
+                        Rectangle SourceRect = new Rectangle(0, 76, 256, 68);
+                        Rectangle CutRect = new Rectangle(0, 0, 256, 76);
 
 
                         ScreenManager.SpriteBatch.Draw(DataPicture[i], DrawLocation + new Vector2(20, 10 + 77) - new Vector2(0, 34), CutRect, in_Color, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1.0f);
-                        ScreenManager.SpriteBatch.Draw(DataPicture[i], DrawLocation + new Vector2(20, 10 + 77) + new Vector2(0, 34), SourceRect, in_Color, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1.0f);
+                        ScreenManager.SpriteBatch.Draw(DataPicture[i], DrawLocation + new Vector2(20, 10 + 77) + new Vector2(0, 42), SourceRect, in_Color, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1.0f);
                         ScreenManager.SpriteBatch.Draw(g_ContentLoader.GET.SaveTile, DrawLocation + new Vector2(10, 40), null, in_Color, 0.0f, Vector2.Zero, 1f, SpriteEffects.None, 1.0f);
                     }
                 }

@@ -94,19 +94,19 @@ namespace GameStateManagement
             // Draw skips the picture while it is null.
             if (CurrentSavePic != null)
             {
-                // The picture is a strip. Rows 0–75 go to NumberRect and rows 76–143 go to
-                // OutlineRect.
-                Rectangle NumberRect = new Rectangle(0, 0, 256, 76);
-                Rectangle OutlineRect = new Rectangle(0, 76, 256, 68);
+                // The picture is a strip. Rows 0–75 go to OutlineRect, drawn above, and rows
+                // 76–143 go to NumberRect, drawn below.
+                Rectangle NumberRect = new Rectangle(0, 76, 256, 68);
+                Rectangle OutlineRect = new Rectangle(0, 0, 256, 76);
 
                 // Subtracting half the scaled width centres the picture. For example, a width of
-                // 256 gives 128 * 1.8 = 230.4. The 61.2 is half of OutlineRect's height, scaled:
-                // 34 * 1.8.
+                // 256 gives 128 * 1.8 = 230.4. The 61.2 is half the picture's 68-row lower band,
+                // scaled: 34 * 1.8; the lower band starts 76 rows further down (75.6 = 42 * 1.8).
                 CastleCrushers.Cameras.g_Camera.GET.SpriteBatch.Draw(CurrentSavePic, Bod.Position + new Vector2(g_ReferenceManager.NativeScreenWidth / 2 - ((CurrentSavePic.Width / 2f)) * 1.8f)
                     + new Vector2(-1, -91) - new Vector2(0, 61.2f), OutlineRect, Color.White, 0, Vector2.Zero, 1.8f, SpriteEffects.None, 1);
 
                 CastleCrushers.Cameras.g_Camera.GET.SpriteBatch.Draw(CurrentSavePic, Bod.Position + new Vector2(g_ReferenceManager.NativeScreenWidth / 2 -((CurrentSavePic.Width / 2f)) * 1.8f)
-                    + new Vector2(-1, -91) + new Vector2(0, 61.2f), NumberRect, Color.White, 0, Vector2.Zero, 1.8f, SpriteEffects.None, 1);
+                    + new Vector2(-1, -91) + new Vector2(0, 75.6f), NumberRect, Color.White, 0, Vector2.Zero, 1.8f, SpriteEffects.None, 1);
             }
         }
 

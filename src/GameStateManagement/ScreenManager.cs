@@ -14,6 +14,10 @@ namespace GameStateManagement
     /// </summary>
     public class ScreenManager : DrawableGameComponent
     {
+        /// <summary>
+        /// The stack, bottom first. It is replaced, not changed, when a screen is added or
+        /// removed, so the loading thread that reads it never sees it half changed.
+        /// </summary>
         public List<GameScreen> screens = new List<GameScreen>();
 
         readonly List<GameScreen> screensToUpdate = new List<GameScreen>();
@@ -120,7 +124,7 @@ namespace GameStateManagement
                 return;
             if (isInitialized)
                 screen.LoadContent();
-            screens.Add(screen);
+            screens = new List<GameScreen>(screens) { screen };
         }
 
         public void RemoveScreen(GameScreen screen)
@@ -131,9 +135,13 @@ namespace GameStateManagement
                     removesFromThreads.Add(screen);
                 return;
             }
-            if (isInitialized && screens.Contains(screen))
+            if (!screens.Contains(screen))
+                return;
+            if (isInitialized)
                 screen.UnloadContent();
-            screens.Remove(screen);
+            List<GameScreen> remaining = new List<GameScreen>(screens);
+            remaining.Remove(screen);
+            screens = remaining;
             screensToUpdate.Remove(screen);
         }
 
