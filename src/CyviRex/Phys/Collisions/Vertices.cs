@@ -35,10 +35,14 @@ namespace CyviRex.Phys.Collisions
             return CreateEllipse(radius, radius, numberOfEdges);
         }
 
+        /// <summary>
+        /// Vertex 0 is at angle 0 and the angle falls from one vertex to the next, which is the
+        /// order the editor's star builder zips two circles in.
+        /// </summary>
         public static Vertices CreateEllipse(float xRadius, float yRadius, int numberOfEdges)
         {
             Vertices vertices = new Vertices();
-            float step = MathHelper.TwoPi / numberOfEdges;
+            float step = -MathHelper.TwoPi / numberOfEdges;
             for (int i = 0; i < numberOfEdges; i++)
                 vertices.Add(new Vector2(xRadius * (float)Math.Cos(step * i), yRadius * (float)Math.Sin(step * i)));
             return vertices;
