@@ -78,6 +78,185 @@ namespace Game.Tests
             Assert.True(Objects > 5, "a rag doll is several bodies");
         }
 
+        PhysicsObject Last { get { return g_Game.GET.WorldObjects.Last(); } }
+
+        /// <summary>Screen point of a world point (the camera starts unmoved and unzoomed).</summary>
+        static Vector2 Screen(Vector2 world)
+        {
+            return world + new Vector2(640, 360);
+        }
+
+        void Ctrl(char key)
+        {
+            game.KeyEvent(true, GameFixture.Control);
+            game.RunFor(0.1);
+            game.Key(key);
+            game.KeyEvent(false, GameFixture.Control);
+            game.RunFor(0.1);
+        }
+
+        [Fact]
+        public void PinsMotorsAndSpringsHoldWhatIsUnderThem()
+        {
+            NewEditor();
+            PlaceBox(new Vector2(300, 150), new Vector2(360, 190));
+            PhysicsObject pinned = Last;
+            PlaceBox(new Vector2(500, 150), new Vector2(560, 190));
+            PhysicsObject motored = Last;
+            PlaceBox(new Vector2(700, 150), new Vector2(760, 190));
+            PhysicsObject spun = Last;
+
+            Vector2 pin = pinned.Bod.Position + new Vector2(-20, 0);
+            game.Key('p');
+            game.Cursor(Screen(pin));
+            game.Click();
+            game.Key('m');
+            game.Cursor(Screen(motored.Bod.Position));
+            game.Click();
+            game.Key('n');
+            game.Cursor(Screen(spun.Bod.Position));
+            game.Click();
+            game.Key('j');
+            game.Cursor(Screen(pinned.Bod.Position));
+            game.Click();
+            game.Cursor(Screen(motored.Bod.Position + new Vector2(10, 0)));
+            game.Click();
+            Assert.Equal(new[] { PhysicsTypes.FIXEDPIN, PhysicsTypes.FIXEDMOTOR, PhysicsTypes.SPINMOTOR, PhysicsTypes.SPRING },
+                g_Game.GET.WorldObjects.Skip(3).Select(o => o.Types[0]));
+
+            game.Press(GameFixture.Start);
+            game.RunFor(2);
+            Assert.True(Vector2.Distance(pinned.Bod.GetWorldPosition(new Vector2(-20, 0)), pin) < 3, "the pinned box hangs from its pin");
+            Assert.True(System.Math.Abs(motored.Bod.AngularVelocity) > 1, "the fixed motor turns its box");
+            Assert.True(System.Math.Abs(spun.Bod.AngularVelocity) > 1, "the spin motor turns its box");
+        }
+
+        [Fact]
+        public void EmittersRocketsAndGravityWellsAreCreated()
+        {
+            NewEditor();
+            game.Key('f');
+            game.Cursor(new Vector2(300, 150));
+            game.Click();
+            Assert.NotNull(Last.PhysicsEmitter);
+
+            // The gravity well and the rocket are only in the creation window.
+            game.Press(GameFixture.X);
+            for (int i = 0; i < 13; i++)
+                game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(1);
+            game.Cursor(new Vector2(500, 150));
+            game.Click();
+            game.Cursor(new Vector2(560, 150));
+            game.Click();
+            Assert.Contains(PhysicsTypes.POINTGRAVITY, Last.Types);
+
+            game.Press(GameFixture.X);
+            game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(1);
+            game.Drag(new Vector2(700, 100), new Vector2(740, 130));
+            game.Cursor(new Vector2(800, 110));
+            game.Click();
+            Assert.Contains(PhysicsTypes.ROCKET, Last.Types);
+
+            // A body gets a particle emitter through its edit window.
+            PlaceBox(new Vector2(900, 150), new Vector2(960, 190));
+            game.Press(GameFixture.B);
+            game.Cursor(Screen(Last.Bod.Position));
+            game.Click();
+            game.Press(GameFixture.Y);
+            game.RunFor(1);
+            for (int i = 0; i < 8; i++)
+                game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(1);
+            for (int i = 0; i < 6; i++)
+                game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(1);
+            Assert.Single(Last.Emitters);
+        }
+
+        [Fact]
+        public void SelectionCopiesPastesUndoesAndDeletes()
+        {
+            NewEditor();
+            PlaceBox(new Vector2(400, 150), new Vector2(460, 190));
+            game.Press(GameFixture.B);
+            game.Cursor(Screen(Last.Bod.Position));
+            game.Click();
+            Assert.Single(g_EditorStats.GET.SelectedObjectsList);
+
+            Ctrl('c');
+            game.Cursor(new Vector2(700, 150));
+            Ctrl('v');
+            Assert.Equal(2, Objects);
+            Ctrl('z');
+            Assert.Equal(1, Objects);
+            Ctrl('y');
+            Assert.Equal(2, Objects);
+
+            game.Press(GameFixture.B);
+            game.Cursor(Screen(Last.Bod.Position));
+            game.Click();
+            game.Hold(GameFixture.B, true);
+            game.RunFor(1);
+            game.Hold(GameFixture.B, false);
+            game.RunFor(0.2);
+            Assert.Equal(1, Objects);
+
+            int grid = g_EditorStats.GET.GridSize;
+            game.Press(GameFixture.A);
+            Assert.NotEqual(grid, g_EditorStats.GET.GridSize);
+
+            // With nothing selected, Y opens the world's settings; Clear World empties it.
+            game.Press(GameFixture.B);
+            game.Press(GameFixture.Y);
+            game.RunFor(1);
+            for (int i = 0; i < 3; i++)
+                game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(1);
+            Assert.Equal(0, Objects);
+        }
+
+        [Fact]
+        public void ASavedLevelLoadsFromTheList()
+        {
+            NewEditor();
+            string saves = Levels.Source.Save_and_load_system.StorageDeviceManager.GetDevice.OpenContainer(Levels.Source.g_SaveManager.ContainerName).Path;
+            foreach (string file in System.IO.Directory.GetFiles(saves))
+                System.IO.File.Delete(file);
+            PlaceBox(new Vector2(400, 150), new Vector2(460, 190));
+            PlaceBox(new Vector2(600, 150), new Vector2(660, 190));
+            game.Press(GameFixture.B);
+            game.Press(GameFixture.Y);
+            game.RunFor(1);
+            for (int i = 0; i < 5; i++)
+                game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(1);
+            game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            Assert.True(game.RunUntil(() => Levels.Source.g_SaveManager.GET.DoesSaveExist(1), 30));
+            game.RunFor(2);
+            // B leaves the save window for the world window, and B again leaves that.
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+            game.Press(GameFixture.B);
+            Assert.True(game.RunUntil(() => CastleCrushers.Source.g_Constants.GET.EditorState == CastleCrushers.Source.EditorStateType.EDITING, 10));
+
+            game.Press(GameFixture.Back);
+            Assert.True(game.WaitFor<MainMenuScreen>());
+            game.Choose(2);
+            Assert.True(game.WaitFor<LoadLevelScreen>());
+            game.Press(GameFixture.A);
+            Assert.True(game.WaitFor<EditorScreen>());
+            Assert.True(game.RunUntil(() => Objects == 2, 10));
+        }
+
         [Fact]
         public void ATestRunMovesTheWorldAndEditingAgainPutsItBack()
         {

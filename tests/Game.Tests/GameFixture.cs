@@ -181,6 +181,11 @@ namespace Game.Tests
             return RunUntil(() => TopScreen is T && TopScreen.ScreenState == ScreenState.Active, seconds);
         }
 
+        public void Hold(int button, bool down)
+        {
+            SDL_JoystickSetVirtualButton(pad, button, (byte)(down ? 1 : 0));
+        }
+
         /// <summary>Sets the left stick (up is a negative y on the pad's axis).</summary>
         public void Stick(short x, short y)
         {
