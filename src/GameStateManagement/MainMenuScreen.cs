@@ -584,7 +584,6 @@ namespace GameStateManagement {
             this.physicsSimulator.Update(0.003f);
             this.physicsSimulator.Update(0.003f);
 
-            g_Controller.GET.Update(gameTime);
             // In trial mode Y opens the purchase flow. A guest gets CannotBuyMeScreen(true). A
             // gamer without purchase privilege gets CannotBuyMeScreen(false), and so does any
             // exception. When no gamer is signed in, the sign-in guide is shown.

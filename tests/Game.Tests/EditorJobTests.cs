@@ -86,6 +86,16 @@ namespace Game.Tests
             return world + new Vector2(640, 360);
         }
 
+        /// <summary>Chooses an entry of the window that has just opened.</summary>
+        void WindowEntry(int entry)
+        {
+            game.RunFor(1);
+            for (int i = 0; i < entry; i++)
+                game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(1);
+        }
+
         void Ctrl(char key)
         {
             game.KeyEvent(true, GameFixture.Control);
@@ -142,10 +152,7 @@ namespace Game.Tests
 
             // The gravity well and the rocket are only in the creation window.
             game.Press(GameFixture.X);
-            for (int i = 0; i < 13; i++)
-                game.Press(GameFixture.DPadDown);
-            game.Press(GameFixture.A);
-            game.RunFor(1);
+            WindowEntry(13);
             game.Cursor(new Vector2(500, 150));
             game.Click();
             game.Cursor(new Vector2(560, 150));
@@ -153,9 +160,7 @@ namespace Game.Tests
             Assert.Contains(PhysicsTypes.POINTGRAVITY, Last.Types);
 
             game.Press(GameFixture.X);
-            game.Press(GameFixture.DPadDown);
-            game.Press(GameFixture.A);
-            game.RunFor(1);
+            WindowEntry(1);
             game.Drag(new Vector2(700, 100), new Vector2(740, 130));
             game.Cursor(new Vector2(800, 110));
             game.Click();
@@ -167,15 +172,8 @@ namespace Game.Tests
             game.Cursor(Screen(Last.Bod.Position));
             game.Click();
             game.Press(GameFixture.Y);
-            game.RunFor(1);
-            for (int i = 0; i < 8; i++)
-                game.Press(GameFixture.DPadDown);
-            game.Press(GameFixture.A);
-            game.RunFor(1);
-            for (int i = 0; i < 6; i++)
-                game.Press(GameFixture.DPadDown);
-            game.Press(GameFixture.A);
-            game.RunFor(1);
+            WindowEntry(8);
+            WindowEntry(6);
             Assert.Single(Last.Emitters);
         }
 
@@ -214,11 +212,7 @@ namespace Game.Tests
             // With nothing selected, Y opens the world's settings; Clear World empties it.
             game.Press(GameFixture.B);
             game.Press(GameFixture.Y);
-            game.RunFor(1);
-            for (int i = 0; i < 3; i++)
-                game.Press(GameFixture.DPadDown);
-            game.Press(GameFixture.A);
-            game.RunFor(1);
+            WindowEntry(3);
             Assert.Equal(0, Objects);
         }
 
@@ -233,11 +227,7 @@ namespace Game.Tests
             PlaceBox(new Vector2(600, 150), new Vector2(660, 190));
             game.Press(GameFixture.B);
             game.Press(GameFixture.Y);
-            game.RunFor(1);
-            for (int i = 0; i < 5; i++)
-                game.Press(GameFixture.DPadDown);
-            game.Press(GameFixture.A);
-            game.RunFor(1);
+            WindowEntry(5);
             game.Press(GameFixture.DPadDown);
             game.Press(GameFixture.A);
             Assert.True(game.RunUntil(() => Levels.Source.g_SaveManager.GET.DoesSaveExist(1), 30));

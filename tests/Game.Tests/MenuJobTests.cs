@@ -79,6 +79,14 @@ namespace Game.Tests
         [Fact]
         public void ExitAsksFirstAndInTheTrialOffersTheFullGame()
         {
+            // Y on the menu goes to the marketplace, which says so.
+            System.IO.TextWriter console = System.Console.Out;
+            System.IO.StringWriter said = new System.IO.StringWriter();
+            System.Console.SetOut(said);
+            game.Press(GameFixture.Y);
+            System.Console.SetOut(console);
+            Assert.Contains("Marketplace", said.ToString());
+
             game.Choose(Exit);
             Assert.True(game.WaitFor<MessageBoxScreen>(5));
             game.Press(GameFixture.B);
