@@ -142,6 +142,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMotorTakesAPadControllerFromItsWindow()
+        {
+            NewEditor();
+            PlaceBox(new Vector2(500, 150), new Vector2(560, 190));
+            Vector2 centre = Last.Bod.Position;
+            game.Key('n');
+            game.Cursor(Screen(centre));
+            game.Click();
+            PhysicsObject motor = Last;
+            Assert.Contains(PhysicsTypes.SPINMOTOR, motor.Types);
+
+            game.Press(GameFixture.B);
+            game.Cursor(Screen(centre));
+            game.Click();
+            game.Press(GameFixture.Y);
+            WindowEntry(0);
+            WindowEntry(3);
+            Assert.Single(motor.ControllerObjects);
+        }
+
+        [Fact]
         public void EmittersRocketsAndGravityWellsAreCreated()
         {
             NewEditor();
