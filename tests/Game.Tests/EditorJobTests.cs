@@ -238,6 +238,36 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASelectedBodyMovesAndItsWindowsChangeItAndTheWorld()
+        {
+            NewEditor();
+            PlaceBox(new Vector2(400, 150), new Vector2(460, 190));
+            PhysicsObject box = Last;
+            game.Press(GameFixture.B);
+            Vector2 start = box.Bod.Position;
+            game.Cursor(Screen(start));
+            game.Click();
+            game.Drag(Screen(start), Screen(start + new Vector2(200, 50)));
+            Assert.True(Vector2.Distance(box.Bod.Position, start + new Vector2(200, 50)) < 20, "the selection is dragged");
+
+            TextureType texture = box.Brush.MyTexture;
+            game.Press(GameFixture.Y);
+            WindowEntry(11);
+            WindowEntry(0);
+            Assert.NotEqual(texture, box.Brush.MyTexture);
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+
+            CastleCrushers.Source.WorldTypes world = CastleCrushers.Source.g_Constants.GET.WorldType;
+            game.Press(GameFixture.B);
+            game.Press(GameFixture.Y);
+            WindowEntry(2);
+            Assert.NotEqual(world, CastleCrushers.Source.g_Constants.GET.WorldType);
+        }
+
+        [Fact]
         public void ASavedLevelLoadsFromTheList()
         {
             NewEditor();
