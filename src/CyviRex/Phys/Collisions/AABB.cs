@@ -22,11 +22,6 @@ namespace CyviRex.Phys.Collisions
 
         public bool Contains(Vector2 point)
         {
-            return Contains(ref point);
-        }
-
-        public bool Contains(ref Vector2 point)
-        {
             return point.X >= min.X && point.X <= max.X && point.Y >= min.Y && point.Y <= max.Y;
         }
 

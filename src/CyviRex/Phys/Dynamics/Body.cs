@@ -189,11 +189,6 @@ namespace CyviRex.Phys.Dynamics
             torque = 0;
         }
 
-        public void ClearForce()
-        {
-            force = Vector2.Zero;
-        }
-
         public void ResetDynamics()
         {
             LinearVelocity = Vector2.Zero;

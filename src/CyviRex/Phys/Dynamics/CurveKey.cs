@@ -4,7 +4,5 @@ namespace CyviRex.Phys.Dynamics
     public class CurveKey
     {
         public float Position;
-        public float Value;
-        public CurveContinuity Continuity;
     }
 }
