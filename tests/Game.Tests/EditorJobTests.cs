@@ -265,6 +265,10 @@ namespace Game.Tests
             game.Press(GameFixture.Y);
             WindowEntry(2);
             Assert.NotEqual(world, CastleCrushers.Source.g_Constants.GET.WorldType);
+            // The three world types go round, so two more presses bring the first one back.
+            game.Press(GameFixture.A);
+            game.Press(GameFixture.A);
+            Assert.Equal(world, CastleCrushers.Source.g_Constants.GET.WorldType);
         }
 
         [Fact]
