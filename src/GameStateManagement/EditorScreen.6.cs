@@ -429,8 +429,8 @@ namespace GameStateManagement
             {
                 if (g_Controller.GET.GameControllEditMode(ControlButton.ACCEPT) == true || SpringDragCreate() == true)
                 {
-                    // Only BEGIN finishes the spring. Once the state is DONE, further input does
-                    // nothing here until the state is reset somewhere else.
+                    // Only BEGIN finishes the spring. DONE is the same state as NONE, so the next
+                    // accept starts a new spring above.
                     if (StateObjectSpawn == EditorSpawnObjectState.BEGIN)
                     {
                         if (g_Game.GET.physicsSimulator.Collide(g_Controller.GET.MousePositionEditor(), g_Game.GET.physicsSimulator) != null)
