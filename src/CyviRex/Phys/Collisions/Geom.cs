@@ -135,15 +135,7 @@ namespace CyviRex.Phys.Collisions
         /// <summary>Whether a world point lies inside the outline.</summary>
         public bool Contains(Vector2 worldPoint)
         {
-            Vector2 p = _body == null ? worldPoint : _body.GetLocalPosition(worldPoint);
-            bool inside = false;
-            for (int i = 0, j = localVertices.Count - 1; i < localVertices.Count; j = i++)
-            {
-                Vector2 a = localVertices[i], b = localVertices[j];
-                if ((a.Y > p.Y) != (b.Y > p.Y) && p.X < (b.X - a.X) * (p.Y - a.Y) / (b.Y - a.Y) + a.X)
-                    inside = !inside;
-            }
-            return inside;
+            return localVertices.Encloses(_body == null ? worldPoint : _body.GetLocalPosition(worldPoint));
         }
 
         /// <summary>Whether the two shapes overlap now, whatever their collision settings.</summary>

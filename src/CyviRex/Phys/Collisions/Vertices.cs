@@ -200,6 +200,19 @@ namespace CyviRex.Phys.Collisions
                 this[i] = Vector2.Transform(this[i], rotation);
         }
 
+        /// <summary>Whether a point lies inside the outline (even-odd rule).</summary>
+        internal bool Encloses(Vector2 point)
+        {
+            bool inside = false;
+            for (int i = 0, j = Count - 1; i < Count; j = i++)
+            {
+                Vector2 a = this[i], b = this[j];
+                if ((a.Y > point.Y) != (b.Y > point.Y) && point.X < (b.X - a.X) * (point.Y - a.Y) / (b.Y - a.Y) + a.X)
+                    inside = !inside;
+            }
+            return inside;
+        }
+
         internal bool IsConvex()
         {
             float sign = 0;

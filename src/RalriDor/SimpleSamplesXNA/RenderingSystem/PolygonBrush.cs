@@ -164,7 +164,7 @@ namespace RalriDor.SimpleSamplesXNA.RenderingSystem
                 for (int x = 0; x < width; x++)
                 {
                     Vector2 p = min + new Vector2(x + 0.5f, y + 0.5f) * step;
-                    if (!Inside(p))
+                    if (!ActualVertices.Encloses(p))
                         continue;
                     if (sourcePixels == null)
                         pixels[y * width + x] = Color.White;
@@ -203,18 +203,6 @@ namespace RalriDor.SimpleSamplesXNA.RenderingSystem
         {
             int wrapped = value % size;
             return wrapped < 0 ? wrapped + size : wrapped;
-        }
-
-        bool Inside(Vector2 p)
-        {
-            bool inside = false;
-            for (int i = 0, j = ActualVertices.Count - 1; i < ActualVertices.Count; j = i++)
-            {
-                Vector2 a = ActualVertices[i], b = ActualVertices[j];
-                if ((a.Y > p.Y) != (b.Y > p.Y) && p.X < (b.X - a.X) * (p.Y - a.Y) / (b.Y - a.Y) + a.X)
-                    inside = !inside;
-            }
-            return inside;
         }
     }
 
