@@ -285,6 +285,10 @@ namespace PhysicsObjects
                 {
                     Bod.Position = value; return;
                 }
+                if (PointGravityBod != null)
+                {
+                    PointGravityBod.Position = value; return;
+                }
                 if (FixedPin != null)
                 {
                     FixedPin.Anchor = value;
@@ -321,6 +325,10 @@ namespace PhysicsObjects
                 {
                     return Bod.Position;
                 }
+                if (PointGravityBod != null)
+                {
+                    return PointGravityBod.Position;
+                }
                 if (FixedPin != null)
                 {
                     return FixedPin.Anchor;
@@ -350,7 +358,7 @@ namespace PhysicsObjects
         public bool IsJoint { get { return Bod == null;  } }
 
         /// <summary>
-        /// A body's ID lives on Bod.id, a spring's on Spring.ID, and pins and motors on defaultID.
+        /// A body's ID lives on Bod.id, a gravity well's on PointGravityBod.id, a spring's on Spring.ID, and pins and motors on defaultID.
         /// Any other object throws.
         /// </summary>
         public int ID
@@ -360,6 +368,10 @@ namespace PhysicsObjects
                 if (Bod != null)
                 {
                     return this.Bod.id;
+                }
+                else if (PointGravityBod != null)
+                {
+                    return PointGravityBod.id;
                 }
                 else if (FixedPin != null)
                 {
@@ -386,6 +398,11 @@ namespace PhysicsObjects
                 if (Bod != null)
                 {
                     this.Bod.id = value;
+                    return;
+                }
+                else if (PointGravityBod != null)
+                {
+                    PointGravityBod.id = value;
                     return;
                 }
                 else if (FixedPin != null)

@@ -303,6 +303,47 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AGravityWellPullsInATestRunAndEditingAgainPutsBothBack()
+        {
+            NewEditor();
+            game.Press(GameFixture.Y);
+            WindowEntry(2);
+            PressWorldTypeUntil(CastleCrushers.Source.WorldTypes.Space);
+            PlaceBox(new Vector2(540, 420), new Vector2(580, 460));
+            Vector2 placed = Last.Bod.Position;
+            game.Press(GameFixture.X);
+            WindowEntry(13);
+            game.Cursor(new Vector2(300, 440));
+            game.Click();
+            game.Cursor(new Vector2(650, 440));
+            game.Click();
+            Vector2 centre = Last.PointGravityBod.Position;
+
+            game.Press(GameFixture.Start);
+            Assert.True(game.RunUntil(() => g_Game.GET.WorldObjects[0].Bod.Position.X < placed.X - 5, 5), "the well pulls the box");
+
+            game.Press(GameFixture.Start);
+            game.RunFor(1);
+            Assert.Equal(placed, g_Game.GET.WorldObjects[0].Bod.Position);
+            Assert.Equal(centre, g_Game.GET.WorldObjects[1].PointGravityBod.Position);
+
+            // The world window opens again on its World Type entry.
+            game.Press(GameFixture.Y);
+            game.RunFor(1);
+            PressWorldTypeUntil(CastleCrushers.Source.WorldTypes.GrassyPlains);
+        }
+
+        /// <summary>Goes round the world types with the world window's entry until the given one, and leaves the window.</summary>
+        void PressWorldTypeUntil(CastleCrushers.Source.WorldTypes type)
+        {
+            for (int i = 0; i < 3 && CastleCrushers.Source.g_Constants.GET.WorldType != type; i++)
+                game.Press(GameFixture.A);
+            Assert.Equal(type, CastleCrushers.Source.g_Constants.GET.WorldType);
+            game.Press(GameFixture.B);
+            Assert.True(game.RunUntil(() => CastleCrushers.Source.g_Constants.GET.EditorState == CastleCrushers.Source.EditorStateType.EDITING, 10));
+        }
+
+        [Fact]
         public void ATestRunMovesTheWorldAndEditingAgainPutsItBack()
         {
             NewEditor();
