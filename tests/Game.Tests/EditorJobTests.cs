@@ -344,6 +344,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ASpringComesBackFromATestRunJoiningTheSameBodies()
+        {
+            NewEditor();
+            PlaceBox(new Vector2(600, 300), new Vector2(700, 330));
+            PlaceBox(new Vector2(800, 300), new Vector2(900, 330));
+            game.Key('j');
+            game.Cursor(new Vector2(690, 315));
+            game.Click();
+            game.Cursor(new Vector2(810, 315));
+            game.Click();
+            CyviRex.Phys.Dynamics.Springs.LinearSpring spring = Last.Spring;
+            Vector2 start = spring.GetGlobalStart, end = spring.GetGlobalEnd;
+
+            for (int run = 0; run < 2; run++)
+            {
+                game.Press(GameFixture.Start);
+                game.RunFor(1);
+                Assert.True(Last.Spring.GetGlobalStart.Y > start.Y + 20, "the bodies fall on the spring");
+                game.Press(GameFixture.Start);
+                game.RunFor(1);
+                Assert.True(game.TopScreen is EditorScreen);
+                Assert.Equal(3, Objects);
+                Assert.Same(g_Game.GET.WorldObjects[0].Bod, Last.Spring.Body1);
+                Assert.Same(g_Game.GET.WorldObjects[1].Bod, Last.Spring.Body2);
+                Assert.Equal(start, Last.Spring.GetGlobalStart);
+                Assert.Equal(end, Last.Spring.GetGlobalEnd);
+                Assert.Contains(Last.Spring, g_Game.GET.physicsSimulator.SpringList);
+            }
+        }
+
+        [Fact]
         public void ATestRunMovesTheWorldAndEditingAgainPutsItBack()
         {
             NewEditor();

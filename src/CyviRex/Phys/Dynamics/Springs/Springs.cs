@@ -97,11 +97,13 @@ namespace CyviRex.Phys.Dynamics.Springs
             set { _id = value; PhysicsIds.Claim(value); }
         }
 
-        [XmlIgnore]
-        public Body Body1 { get { return body1; } }
+        /// <summary>
+        /// The two bodies are saved with the spring, so that its centre can be computed while a
+        /// level is read; the game then joins the spring to the real bodies by their IDs.
+        /// </summary>
+        public Body Body1 { get { return body1; } set { body1 = value; } }
 
-        [XmlIgnore]
-        public Body Body2 { get { return body2; } }
+        public Body Body2 { get { return body2; } set { body2 = value; } }
 
         public Vector2 AttachPoint1 { get; set; }
         public Vector2 AttachPoint2 { get; set; }
