@@ -358,8 +358,8 @@ namespace PhysicsObjects
         public bool IsJoint { get { return Bod == null;  } }
 
         /// <summary>
-        /// A body's ID lives on Bod.id, a gravity well's on PointGravityBod.id, a spring's on Spring.ID, and pins and motors on defaultID.
-        /// Any other object throws.
+        /// A body's ID lives on Bod.id, a gravity well's on PointGravityBod.id, a spring's on
+        /// Spring.ID, and pins and motors on defaultID. Any other object throws.
         /// </summary>
         public int ID
         {
