@@ -667,12 +667,12 @@ namespace GameStateManagement
                             case EditorPlaceState.SPINMOTOR:
                             case EditorPlaceState.MOTORFIXED:
                                 // A motor's power goes up by one on each press of +. The decrease
-                                // is gated on rocketMaxSpeed rather than on motorPower.
+                                // is gated on motorPower and never takes it below zero.
                                 if (g_Controller.GET.IsKeyDown(Keys.Add))
                                 {
                                     g_EditorStats.GET.motorPower++;
                                 }
-                                if (g_Controller.GET.IsKeyDown(Keys.Subtract) && rocketMaxSpeed > 0f)
+                                if (g_Controller.GET.IsKeyDown(Keys.Subtract) && g_EditorStats.GET.motorPower > 0f)
                                 {
                                     g_EditorStats.GET.motorPower--;
                                     return;
