@@ -77,12 +77,14 @@ namespace GameStateManagement
         {
             ScreenRender();
 
+            Thread loadingThread = LoadingContentThread;
+
             // The thread name chooses what is drawn. While a level loads, the world is hidden and
             // only the overlay shows. While a level saves, the world keeps drawing under the
             // overlay.
-            if(LoadingContentThread != null)
+            if(loadingThread != null)
             {
-                if(LoadingContentThread.Name != "LoadSaveThread")
+                if(loadingThread.Name != "LoadSaveThread")
                 {
                     DrawGame(in_GameTime);
                     DrawHud(in_GameTime);
@@ -96,15 +98,15 @@ namespace GameStateManagement
 
             // The progress overlay is drawn after the world so it stays on top. These thread names
             // must match the ones given when the threads are created.
-            if(LoadingContentThread != null)
+            if(loadingThread != null)
             {
                 //Draw This Always On Top
                 g_Camera.GET.BeginHudRender();
-                if(LoadingContentThread.Name == "LoadSaveThread")
+                if(loadingThread.Name == "LoadSaveThread")
                 {
                     g_Camera.GET.RenderText("Loading... ", new Vector2(440, 360), 1.0f, Color.White);
                 }
-                else if (LoadingContentThread.Name == "SaveTempSaveThread" || LoadingContentThread.Name == "SaveRealSaveThread")
+                else if (loadingThread.Name == "SaveTempSaveThread" || loadingThread.Name == "SaveRealSaveThread")
                 {
                     g_Camera.GET.RenderText("Saving... ", new Vector2(440, 360), 1.0f, Color.White);
                 }
