@@ -75,8 +75,8 @@ namespace GameStateManagement
         }
 
         /// <summary>
-        /// This constructor loads nothing (ContentType.None). Because None is in the sleep list,
-        /// the thread still waits up to 4 s before finishing.
+        /// This constructor loads nothing (ContentType.None). When loading slow, because None is in
+        /// the sleep list, the thread still waits up to 4 s before finishing.
         /// </summary>
         public LoadingScreen(GameScreen in_ScreenToLoadAfterLoading, bool IsLoadingSlow)
         {
@@ -91,8 +91,8 @@ namespace GameStateManagement
 
             if (IsLoadingSlow == false)
             {
-                ExitScreen();
-                ScreenManager.AddScreen(ScreenToLoadAfterLoading, CurrentPlayer);
+                // No thread is started, so Update switches to the next screen on its first call.
+                return;
             }
 
             //This is now thread
@@ -215,8 +215,7 @@ namespace GameStateManagement
                             catch (System.Exception)
                             {
                                 //Call an error screen
-                                ScreenManager.AddScreen(new ErrorScreen());
-                                ExitScreen();
+                                ScreenToLoadAfterLoading = new ErrorScreen();
                             }
                             break;
                         case ContentType.MainMenu:
@@ -297,8 +296,8 @@ namespace GameStateManagement
             //If the thread is still loading don't be ready to allow screen change
             if (LoadingContentThread == null)
             {
-                // The field is null only after the loader's final step, since both constructors
-                // start the thread.
+                // The field is null only after the loader's final step, or when the second
+                // constructor starts no thread.
                 ExitScreen();
                 ScreenManager.AddScreen(ScreenToLoadAfterLoading, CurrentPlayer);
             }
