@@ -10,6 +10,7 @@ namespace GameStateManagement
     class PresentsScreen : MenuScreen
     {
         float TimeAlive = 0;
+        bool Skipped = false;
         NORTALOR.Timer ExitThis;
         NORTALOR.Timer CreateIntro;
 
@@ -32,8 +33,9 @@ namespace GameStateManagement
         
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
         {
-            if (StackIt.Code.g_Controller.GET.IsButtonDown(StackIt.Code.Button.A) || StackIt.Code.g_Controller.GET.IsButtonDown(StackIt.Code.Button.START))
+            if (!Skipped && (StackIt.Code.g_Controller.GET.IsButtonDown(StackIt.Code.Button.A) || StackIt.Code.g_Controller.GET.IsButtonDown(StackIt.Code.Button.START)))
             {
+                Skipped = true;
                 // Both pending timers are cancelled so the intro is not added a second time by the
                 // timed path.
                 ExitThis.Invalidate();
