@@ -47,6 +47,7 @@ namespace GameStateManagement
 			this.SaveSlot.NumberValue = 1;
 			this.SaveSlot.DefaultValue = 1;
 			this.SaveSlot.InternalNumberValue = 1;
+			this.SaveSlotNumber = 1;
 		}
 
 		#region Update and Draw
