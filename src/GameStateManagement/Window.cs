@@ -48,20 +48,20 @@ namespace GameStateManagement
             set 
             {
                 // The old state is kept so Setup and AddToPhysics run only when entering
-                // TransitionOn from TransitionOff or Hidden. Update assigns TransitionOn every
+                // TransitionOn from Hidden. Update assigns TransitionOn every
                 // frame, and that must not rebuild the body.
                 WindowStates temp = WindowStatePrivate;
 
                 WindowStatePrivate = value;
 
-                if (WindowStatePrivate == WindowStates.TransitionOn && temp != WindowStates.TransitionOn && temp != WindowStates.Active)
+                if (WindowStatePrivate == WindowStates.TransitionOn && temp == WindowStates.Hidden)
                 {
                     Setup();
                     AddToPhysics();
                     Console.WriteLine(WindowName + " Menu Has Been Set To Transition On");
                 }
-                // This runs on every assignment of Hidden, not only on the change into it.
-                if (WindowStatePrivate == WindowStates.Hidden)
+                // This runs only on the change into Hidden.
+                if (WindowStatePrivate == WindowStates.Hidden && temp != WindowStates.Hidden)
                 {
                     RemoveFromPhysics();
                     Console.WriteLine(WindowName + " Menu Has Been Set To Hidden");
