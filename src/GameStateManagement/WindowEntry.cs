@@ -272,6 +272,7 @@ namespace GameStateManagement
         {
             Bod.ResetDynamics();
             Bod.Position = StartPosition + in_PosOffset;
+            LastPosition = Bod.Position;
             Bod.Rotation = 0;
             Bod.IsStatic = false;
             Bod.IsAutoIdle = false;
