@@ -564,13 +564,13 @@ namespace GameStateManagement
                         }
                     }
 
-                    if (toBeCopy.FixedPin != null)
+                    if (toBeCopy.FixedPin != null && idReference.ContainsKey(toBeCopy.FixedPin.Body.id))
                     {
                         // Single-body joints pass -1337 as the second id because they have no
                         // second body.
                         copyListJoints.Add(SelectedObjectsList[i].CloneJoint(ref toBeCopy, g_Game.GET.physicsSimulator, copyListObjects, idReference[toBeCopy.FixedPin.Body.id], -1337));
                     }
-                    else if (toBeCopy.UnfixedMotor != null)
+                    else if (toBeCopy.UnfixedMotor != null && idReference.ContainsKey(toBeCopy.UnfixedMotor.TargetBod.id))
                     {
                         copyListJoints.Add(SelectedObjectsList[i].CloneJoint(ref toBeCopy, g_Game.GET.physicsSimulator, copyListObjects, idReference[toBeCopy.UnfixedMotor.TargetBod.id], -1337));
                     }
@@ -819,11 +819,11 @@ namespace GameStateManagement
                     Vector2 offset = copyListObjects[i].Position - copyCenterPoint;
                     g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].Position = (in_Position + offset);
 
-                    // Only the last pasted body's undo entry carries selectionCount as its
+                    // Only the last pasted body's undo entry carries the pasted body count as its
                     // quantity; every other entry carries 1.
                     if (i == copyListObjects.Count - 1)
                     {
-                        GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, selectionCount));
+                        GET.UndoActions.Add(new UndoActionPlacement(UndoAction.Addition, g_Game.GET.WorldObjects.Count - 1, copyListObjects.Count));
                     }
                     else
                     {
@@ -1510,11 +1510,15 @@ namespace GameStateManagement
                     {
                         if (in_GeomList[count].body == in_GeomList[count2].body)
                         {
-                            // After removing at count2, both indices step back so no element is
+                            // After removing at count2, the inner index steps back, and the outer
+                            // one too when the removed entry lay before it, so no element is
                             // skipped.
                             in_GeomList.RemoveAt(count2);
+                            if (count2 < count)
+                            {
+                                count--;
+                            }
                             count2--;
-                            count--;
                         }
                     }
                 }
@@ -1548,8 +1552,11 @@ namespace GameStateManagement
                         if (in_GeomList[count].body == in_GeomList[count2].body)
                         {
                             in_GeomList.RemoveAt(count2);
+                            if (count2 < count)
+                            {
+                                count--;
+                            }
                             count2--;
-                            count--;
                         }
                     }
                 }
@@ -2698,7 +2705,7 @@ namespace GameStateManagement
                 {
                     if (SelectedObjectsList[i].Bod != null)
                     {
-                        SelectedObjectsList[i].Bod.Position = objectOriginalPositions[i] - difMouse;                       
+                        SelectedObjectsList[i].Bod.Position = objectOriginalPositions[i - count] - difMouse;
                     }
                     else
                     {
@@ -3138,7 +3145,7 @@ namespace GameStateManagement
                     List<PhysicsObject> localObj = g_Game.GET.WorldObjects;
                     PhysicsObject TEMPFucker = localObj[RedoActions[RedoActions.Count - 1].ListPlace];
 
-                    if (TEMPFucker.Bod == null)
+                    if (TEMPFucker.Bod == null && TEMPFucker.FixedPin != null)
                     {
                         //find one with fixed Bod
                         int tempRedo = RedoActions[RedoActions.Count - 1].ListPlace;
@@ -3176,9 +3183,9 @@ namespace GameStateManagement
                                 RedoSingleItem(g_Game.GET.WorldObjects[tempRedo]);
                                 return true;
                             }
-                            UndoList.Add(g_Game.GET.WorldObjects[i]);
-                            g_Game.GET.WorldObjects[i].RemoveFromPhysics(g_Game.GET.physicsSimulator);
-                            g_Game.GET.WorldObjects.RemoveAt(i);
+                            UndoList.Add(g_Game.GET.WorldObjects[RedoActions[i].ListPlace]);
+                            g_Game.GET.WorldObjects[RedoActions[i].ListPlace].RemoveFromPhysics(g_Game.GET.physicsSimulator);
+                            g_Game.GET.WorldObjects.RemoveAt(RedoActions[i].ListPlace);
                             UndoActions.Add(new UndoActionPlacement(UndoAction.Removal, RedoActions[i].ListPlace));
                             RedoActions.RemoveAt(i);
                         }
@@ -3364,6 +3371,7 @@ namespace GameStateManagement
                 {
                     SelectedObjectsList[i].Selected = false;
                     SelectedObjectsList.RemoveAt(i);
+                    i--;
                 }
             }
             return false;
@@ -3660,6 +3668,13 @@ namespace GameStateManagement
             {
                 if (SelectedObjectFirst != null)
                 {
+                    if (!g_Game.GET.WorldObjects.Contains(SelectedObjectFirst))
+                    {
+                        SelectedObjectFirst.Selected = false;
+                        SelectedObjectsList.RemoveAt(0);
+                        continue;
+                    }
+
                     for (int i = 0; i < g_Game.GET.WorldObjects.Count; i++)
                     {
                         if (g_Game.GET.WorldObjects[i] == SelectedObjectFirst)

@@ -217,6 +217,13 @@ namespace Game.Tests
             Ctrl('y');
             Assert.Equal(2, Objects);
 
+            // With nothing selected a paste still comes back out with one undo.
+            game.Press(GameFixture.B);
+            Ctrl('v');
+            Assert.Equal(3, Objects);
+            Ctrl('z');
+            Assert.Equal(2, Objects);
+
             game.Press(GameFixture.B);
             game.Cursor(Screen(Last.Bod.Position));
             game.Click();
