@@ -151,14 +151,18 @@ namespace Levels.Source
 
             // Every object keeps only its first geometry in the saved XML. On load only Geo[0]'s
             // restitution, friction and collision masks are read, and the full geometry list is
-            // rebuilt from the brush vertices. This keeps the file small, and it mutates the live
-            // objects in memory. Lists that are null or empty are left as they are.
+            // rebuilt from the brush vertices. This keeps the file small, and the extra geometries
+            // are put back on the live objects after writing. Lists that are null or empty are left
+            // as they are.
+            List<List<Geom>> TrimmedGeo = new List<List<Geom>>();
             for (int i = 0; i < CurrentLevel.WorldObjects.Count; i++)
             {
+                TrimmedGeo.Add(null);
                 if (CurrentLevel.WorldObjects[i].Geo != null)
                 {
                     if (CurrentLevel.WorldObjects[i].Geo.Count != 0)
                     {
+                        TrimmedGeo[i] = CurrentLevel.WorldObjects[i].Geo.GetRange(1, CurrentLevel.WorldObjects[i].Geo.Count - 1);
                         CurrentLevel.WorldObjects[i].Geo.RemoveRange(1, CurrentLevel.WorldObjects[i].Geo.Count - 1);
                     }
                 }
@@ -172,6 +176,14 @@ namespace Levels.Source
             x.Serialize(file, CurrentLevel);
             file.Close();
             Container.Dispose();
+
+            for (int i = 0; i < TrimmedGeo.Count; i++)
+            {
+                if (TrimmedGeo[i] != null)
+                {
+                    CurrentLevel.WorldObjects[i].Geo.AddRange(TrimmedGeo[i]);
+                }
+            }
 
 
             return true;
