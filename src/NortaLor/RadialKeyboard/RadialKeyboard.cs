@@ -222,8 +222,8 @@ namespace NortaLor.RadialKeyboard
         #region UPDATE & DRAW
         public override void Update(GameTime gameTime)
         {
-            // No dead zone, and both sticks are summed, so either stick can point at a key.
-            GamePadState GPS = GamePad.GetState(g_Constants.GET.ControllingPlayer, GamePadDeadZone.None);
+            // Circular dead zone, and both sticks are summed, so either stick can point at a key.
+            GamePadState GPS = GamePad.GetState(g_Constants.GET.ControllingPlayer, GamePadDeadZone.Circular);
             if (this.isVisible && fade == 0)
             {
                 // First, see hat the direction of the controller is
@@ -254,9 +254,8 @@ namespace NortaLor.RadialKeyboard
                             if (dir.X < 0)
                             {
                                 // Mirrors to the left side. Match i=1 with X<0 gives item 25 of
-                                // 26, which is drawn at 346 degrees. When i=0 this yields Length,
-                                // which the range checks below reject.
-                                curItem = (keySet[this.currentKeyboard].Length - i);
+                                // 26, which is drawn at 346 degrees. When i=0 this wraps to item 0.
+                                curItem = (keySet[this.currentKeyboard].Length - i) % keySet[this.currentKeyboard].Length;
                                 break;
                             }
                             else
