@@ -231,7 +231,7 @@ namespace OtherGamesReflectionsName
             spriteBatch.End();
             
             //for the reflecttions
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
             // only the reflection batch is wrapped in the LinearFade effect. backgrounds and
             // upright sprites are drawn without it
             effect.Begin();
