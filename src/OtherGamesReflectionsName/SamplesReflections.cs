@@ -160,7 +160,7 @@ namespace OtherGamesReflectionsName
             spriteBatch.Draw(g_ContentLoader.GET.AdvertisementBackground, Vector2.Zero, new Color(255f, 255f, 255f, backgroundAlpha));
             spriteBatch.End();
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
             effect.Begin();
 
             // The reflections go through the fade effect's first pass, flipped vertically, before
