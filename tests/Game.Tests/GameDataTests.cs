@@ -4,6 +4,7 @@ using CodesManager;
 using GameStateManagement;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using PhysicsObjects.Components;
 using StackIt.Code;
 using Xunit;
 
@@ -61,6 +62,15 @@ namespace Game.Tests
             controller.GamePadStates.push(Pad());
             Assert.True(controller.IsButtonReleased(Button.A));
             Assert.False(controller.IsButtonHeld(Button.A));
+
+            // An object's pad control is on while its button is down and off once it lifts.
+            ControllerObject control = new ControllerObject(SmoothButton.A_Button, ControllerObjectMode.Hold, ControllerObjectDirection.Positive, ControllerObjectType.Motor);
+            controller.GamePadStates.push(Pad(Buttons.A));
+            control.Update();
+            Assert.Equal(1, control.ControllerValue);
+            controller.GamePadStates.push(Pad());
+            control.Update();
+            Assert.Equal(0, control.ControllerValue);
         }
 
         [Fact]

@@ -78,22 +78,22 @@ namespace PhysicsObjects.Components
             switch (TriggerButton)
             {
                 case SmoothButton.A_Button:
-                    if (g_Controller.GET.GamePadStates[0].Buttons.A == ButtonState.Pressed) ControllerValue = 1;
+                    ControllerValue = g_Controller.GET.GamePadStates[0].Buttons.A == ButtonState.Pressed ? 1 : 0;
                     break;
                 case SmoothButton.B_Button:
-                    if (g_Controller.GET.GamePadStates[0].Buttons.B == ButtonState.Pressed) ControllerValue = 1;
+                    ControllerValue = g_Controller.GET.GamePadStates[0].Buttons.B == ButtonState.Pressed ? 1 : 0;
                     break;
                 case SmoothButton.X_Button:
-                    if (g_Controller.GET.GamePadStates[0].Buttons.X == ButtonState.Pressed) ControllerValue = 1;
+                    ControllerValue = g_Controller.GET.GamePadStates[0].Buttons.X == ButtonState.Pressed ? 1 : 0;
                     break;
                 case SmoothButton.Y_Button:
-                    if (g_Controller.GET.GamePadStates[0].Buttons.Y == ButtonState.Pressed) ControllerValue = 1;
+                    ControllerValue = g_Controller.GET.GamePadStates[0].Buttons.Y == ButtonState.Pressed ? 1 : 0;
                     break;
                 case SmoothButton.Left_Bumper:
-                    if (g_Controller.GET.GamePadStates[0].Buttons.LeftShoulder == ButtonState.Pressed) ControllerValue = 1;
+                    ControllerValue = g_Controller.GET.GamePadStates[0].Buttons.LeftShoulder == ButtonState.Pressed ? 1 : 0;
                     break;
                 case SmoothButton.Right_Bumper:
-                    if (g_Controller.GET.GamePadStates[0].Buttons.RightShoulder == ButtonState.Pressed) ControllerValue = 1;
+                    ControllerValue = g_Controller.GET.GamePadStates[0].Buttons.RightShoulder == ButtonState.Pressed ? 1 : 0;
                     break;
                 // Triggers give an analogue value from 0 to 1.
                 case SmoothButton.Left_Trigger:
