@@ -105,6 +105,7 @@ namespace PhysicsObjects.Emitters
             // the timer runs out.
             bool FireAutomatically = true;
             bool HasNoControllers = true;
+            bool FiredThisUpdate = false;
 
 
             //if controllers are attached
@@ -137,11 +138,12 @@ namespace PhysicsObjects.Emitters
                             }
                             else if (Controllers[i].ControlMode == ControllerObjectMode.Hold && Controllers[i].ControllerValue > 0)
                             {
-                                if (TimeToNextSpawn <= 0)
+                                if (TimeToNextSpawn <= 0 && !FiredThisUpdate)
                                 {
                                     Fire(ref in_ParentBody);
+                                    FiredThisUpdate = true;
                                 }
-                                return;
+                                continue;
                             }
                         }
                         else if (Controllers[i].ControlType == ControllerObjectType.Rotate)
@@ -171,7 +173,7 @@ namespace PhysicsObjects.Emitters
 
 
             //Time to shoot, either automatically or without fire controllers
-            if (TimeToNextSpawn <= 0)
+            if (TimeToNextSpawn <= 0 && !FiredThisUpdate)
             {
                 // A list with only Rotate controllers leaves HasNoControllers true, so the timer
                 // still fires.
