@@ -306,10 +306,10 @@ namespace PhysicsObjects
                 }
 
                 // The spring is moved by shifting both attach points by the same offset, the
-                // current centre minus the new value.
+                // new value minus the current centre.
                 if (Spring != null)
                 {
-                    Vector2 offset = Spring.GetGlobalCenter - value;
+                    Vector2 offset = value - Spring.GetGlobalCenter;
 
                     Spring.AttachPoint1 += offset;
                     Spring.AttachPoint2 += offset;
@@ -1408,8 +1408,8 @@ namespace PhysicsObjects
                 Clone.Pin = new RevoluteJoint(ParentBody1, ParentBody2, AnchorPossible);
 
 
-                // The cloned pin's Tag is set to the source object, not to Clone.
-                Clone.Pin.Tag = in_Object;
+                // The cloned pin's Tag is set to Clone.
+                Clone.Pin.Tag = Clone;
                 Clone.Pin.BiasFactor = in_Object.Pin.BiasFactor;
                 Clone.Pin.Breakpoint = in_Object.Pin.Breakpoint;
                 Clone.Pin.HasAMotor = in_Object.Pin.HasAMotor;
