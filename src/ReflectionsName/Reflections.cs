@@ -69,9 +69,8 @@ namespace ReflectionsName
         }
         public void DisposeOfVideos(bool disposing)
         {
-            // Only the first five players are stopped and disposed here; the other seven are left
-            // as they are.
-            for (int i = 0; i < 5; ++i)
+            // All twelve players are stopped and disposed here.
+            for (int i = 0; i < 12; ++i)
             {
                 TutorialVideoPlayers[i].Stop();
                 TutorialVideoPlayers[i].Dispose();
@@ -171,7 +170,7 @@ namespace ReflectionsName
             }
 
             // The 0.8 s gate keeps the A press that opened the screen from also toggling a clip.
-            // IsButtonDown is checked each frame, so holding A may toggle again on the next frame.
+            // IsButtonDown is true only on the frame A goes down, so holding A toggles once.
             if ((StackIt.Code.g_Controller.GET.IsButtonDown(StackIt.Code.Button.A)) && (TimeSinceCreation>0.8f) && (CurrentVideoPlaying == currentSpriteIndex))
             {
                 if (TutorialVideoPlayers[currentSpriteIndex].State == MediaState.Playing)
@@ -302,7 +301,7 @@ namespace ReflectionsName
             spriteBatch.Draw(g_ContentLoader.GET.BackdropCar, Vector2.Zero, new Color(255, 255, 255, AlphaBackgroundCar));
             spriteBatch.End();
 
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.None);
+            spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Immediate, SaveStateMode.None);
             effect.Begin();
             effect.CurrentTechnique.Passes[0].Begin();
             // On the first draw every player is paused once. After that, textures are refreshed
