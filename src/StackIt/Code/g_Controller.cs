@@ -111,7 +111,7 @@ namespace StackIt.Code
             //create an updated mousestate from the controller
             MouseState controllerMouse = new MouseState(
                 (int)Math.Round(MousePositionOnScreen.X), (int)Math.Round(MousePositionOnScreen.Y),
-                0, rTrigger, GamePadStates[1].Buttons.X, GamePadStates[1].Buttons.B,
+                0, rTrigger, GamePadStates[1].Buttons.X, GamePadStates[0].Buttons.B,
                 ButtonState.Released, ButtonState.Released);
 
             //push the updated mousestate
