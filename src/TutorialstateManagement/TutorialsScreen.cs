@@ -64,6 +64,7 @@ namespace TutorialstateManagement
                 ExitScreen();
                 ScreenManager.AddScreen(new LoadingScreen(new MainMenuScreen(), ContentType.MainMenu), ControllingPlayer);
                 this.Tutorials.Dispose();
+                this.Tutorials = null;
             }
 
             bool gamePadDisconnected = !gamepadState.IsConnected &&
@@ -79,8 +80,11 @@ namespace TutorialstateManagement
         {
             ScreenManager.GraphicsDevice.Clear(ClearOptions.Target, Color.DarkGray, 0, 0);
             // Videos advance only while this screen is drawn.
-            Tutorials.Update(gameTime);
-            Tutorials.Draw(gameTime);
+            if (Tutorials != null)
+            {
+                Tutorials.Update(gameTime);
+                Tutorials.Draw(gameTime);
+            }
             if (TransitionPosition > 0)
                 ScreenManager.FadeBackBufferToBlack(255 - TransitionAlpha);
 
