@@ -50,11 +50,11 @@ namespace Microsoft.Xna.Framework.Graphics
             spriteBatch.Begin(sortMode, Map(blendMode), null, null, null, null, transformMatrix);
         }
 
-        // In XNA 3.1 a Deferred SpriteBatch set its own shaders at End, so an effect begun around it
-        // changed nothing; these keep that.
+        // A pass sets its shaders when it begins. An Immediate SpriteBatch draws with them; a
+        // Deferred one sets its own shaders at End, so an effect begun around it changes nothing.
         public static void Begin(this Effect effect) { }
         public static void End(this Effect effect) { }
-        public static void Begin(this EffectPass pass) { }
+        public static void Begin(this EffectPass pass) { pass.Apply(); }
         public static void End(this EffectPass pass) { }
 
         public static void SetRenderTarget(this GraphicsDevice graphicsDevice, int renderTargetIndex, RenderTarget2D renderTarget)
