@@ -3143,9 +3143,9 @@ namespace GameStateManagement
                     break;
                 case UndoAction.Removal:
                     List<PhysicsObject> localObj = g_Game.GET.WorldObjects;
-                    PhysicsObject TEMPFucker = localObj[RedoActions[RedoActions.Count - 1].ListPlace];
+                    PhysicsObject redoObject = localObj[RedoActions[RedoActions.Count - 1].ListPlace];
 
-                    if (TEMPFucker.Bod == null && TEMPFucker.FixedPin != null)
+                    if (redoObject.Bod == null && redoObject.FixedPin != null)
                     {
                         //find one with fixed Bod
                         int tempRedo = RedoActions[RedoActions.Count - 1].ListPlace;
@@ -3153,22 +3153,22 @@ namespace GameStateManagement
                         {
                             if (g_Game.GET.WorldObjects[tempRedo].Bod != null)
                             {
-                                if (g_Game.GET.WorldObjects[tempRedo].Bod == TEMPFucker.FixedPin.Body)
+                                if (g_Game.GET.WorldObjects[tempRedo].Bod == redoObject.FixedPin.Body)
                                 {
                                     break;
                                 }
                                 else
                                 {
                                     //remove this joint
-                                    RedoSingleItem(TEMPFucker);
+                                    RedoSingleItem(redoObject);
                                     return true;
                                 }
                             }
                             else
                             {
-                                if (g_Game.GET.WorldObjects[tempRedo].FixedPin.Body != TEMPFucker.FixedPin.Body)
+                                if (g_Game.GET.WorldObjects[tempRedo].FixedPin.Body != redoObject.FixedPin.Body)
                                 {
-                                    RedoSingleItem(TEMPFucker);
+                                    RedoSingleItem(redoObject);
                                     return true;
                                 }
                             }
@@ -3192,7 +3192,7 @@ namespace GameStateManagement
                     }
                     else
                     {
-                        RedoSingleItem(TEMPFucker);
+                        RedoSingleItem(redoObject);
                     }
                     return true;
                 case UndoAction.Edit:
@@ -3208,11 +3208,11 @@ namespace GameStateManagement
         /// Moves one object from the world to the undo list and moves the newest redo entry over as
         /// a removal.
         /// </summary>
-        private void RedoSingleItem(PhysicsObject tempFucker)
+        private void RedoSingleItem(PhysicsObject redoObject)
         {
-            UndoList.Add(tempFucker);
-            tempFucker.RemoveFromPhysics(g_Game.GET.physicsSimulator);
-            g_Game.GET.WorldObjects.Remove(tempFucker);
+            UndoList.Add(redoObject);
+            redoObject.RemoveFromPhysics(g_Game.GET.physicsSimulator);
+            g_Game.GET.WorldObjects.Remove(redoObject);
             UndoActions.Add(new UndoActionPlacement(UndoAction.Removal, RedoActions[RedoActions.Count - 1].ListPlace));
             RedoActions.RemoveAt(RedoActions.Count - 1);
         }
