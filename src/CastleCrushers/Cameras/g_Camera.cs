@@ -150,7 +150,7 @@ namespace CastleCrushers.Cameras
                     // Y is stretched by 1.75 before measuring, so vertical spread counts more than
                     // horizontal spread and forces a wider zoom-out. The distance is measured from
                     // the centroid stretched the same way.
-                    DistanceToOther = Library.Helper.PeldezaMath.GET.GetActualDistance(new Vector2(Multiply.X, Multiply.Y * (float)1.75f), new Vector2(CameraObjects[i].Position.X, CameraObjects[i].Position.Y * (float)1.75f));
+                    DistanceToOther = Library.Helper.PeldezaMath.GET.GetActualDistance(new Vector2(Multiply.X, Multiply.Y * 1.75f), new Vector2(CameraObjects[i].Position.X, CameraObjects[i].Position.Y * 1.75f));
                     if (BiggestDistance < DistanceToOther)
                     {
                         BiggestDistance = DistanceToOther;
