@@ -366,9 +366,11 @@ namespace Game.Tests
 
             for (int run = 0; run < 2; run++)
             {
+                // Start switches only once the editor's one-second pause after a switch is over.
+                Assert.True(game.RunUntil(() => EditorScreen.GET.TimeToCanChangeStateAgain < 0, 10));
                 game.Press(GameFixture.Start);
-                game.RunFor(1);
-                Assert.True(Last.Spring.GetGlobalStart.Y > start.Y + 20, "the bodies fall on the spring");
+                Assert.True(game.RunUntil(() => Last.Spring.GetGlobalStart.Y > start.Y + 20, 10), "the bodies fall on the spring");
+                Assert.True(game.RunUntil(() => EditorScreen.GET.TimeToCanChangeStateAgain < 0, 10));
                 game.Press(GameFixture.Start);
                 game.RunFor(1);
                 Assert.True(game.TopScreen is EditorScreen);
