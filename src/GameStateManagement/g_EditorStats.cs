@@ -779,7 +779,6 @@ namespace GameStateManagement
             // idReference now switches meaning to copy-clone id mapped to new world id, which the
             // joint pass below relies on.
             idReference.Clear();
-            int selectionCount = SelectedObjectsList.Count;
 
             if (in_PasteJoints)
             {
