@@ -391,10 +391,11 @@ namespace GameStateManagement
                                     }
 
                                     AudioManager.GET.PlaySound("InvalidObject");
-                                    // A rejected shape is taken out of physics and then out of
-                                    // WorldObjects, so it leaves neither behind.
+                                    // A rejected shape is taken out of physics, out of
+                                    // WorldObjects and out of the undo list, so it leaves none behind.
                                     g_Game.GET.WorldObjects[g_Game.GET.WorldObjects.Count - 1].RemoveFromPhysics(g_Game.GET.physicsSimulator);
                                     g_Game.GET.WorldObjects.RemoveAt(g_Game.GET.WorldObjects.Count-1);
+                                    g_EditorStats.GET.UndoActions.RemoveAt(g_EditorStats.GET.UndoActions.Count - 1);
                                 }
 
                                 // The polygon is cleared and placement ends whether creation

@@ -237,6 +237,19 @@ namespace Game.Tests
             game.Press(GameFixture.A);
             Assert.NotEqual(grid, g_EditorStats.GET.GridSize);
 
+            // A custom shape that crosses itself is refused and leaves no undo step behind, so undo,
+            // out of the shape's placing, still brings back what was deleted.
+            game.Key('c');
+            foreach (Vector2 point in new[] { new Vector2(700, 100), new Vector2(800, 100), new Vector2(700, 180), new Vector2(800, 180), new Vector2(700, 100) })
+            {
+                game.Cursor(point);
+                game.Click();
+            }
+            Assert.Equal(1, Objects);
+            game.Press(GameFixture.B);
+            Ctrl('z');
+            Assert.Equal(2, Objects);
+
             // With nothing selected, Y opens the world's settings; Clear World empties it.
             game.Press(GameFixture.B);
             game.Press(GameFixture.Y);
