@@ -298,12 +298,25 @@ namespace Game.Tests
             string saves = Levels.Source.Save_and_load_system.StorageDeviceManager.GetDevice.OpenContainer(Levels.Source.g_SaveManager.ContainerName).Path;
             foreach (string file in System.IO.Directory.GetFiles(saves))
                 System.IO.File.Delete(file);
-            PlaceBox(new Vector2(400, 150), new Vector2(460, 190));
-            PlaceBox(new Vector2(600, 150), new Vector2(660, 190));
+            // An empty world writes no level file, so it puts nothing on the list either.
             game.Press(GameFixture.B);
             game.Press(GameFixture.Y);
             WindowEntry(5);
             game.Press(GameFixture.DPadDown);
+            game.Press(GameFixture.A);
+            game.RunFor(2);
+            Assert.Empty(Levels.Source.g_SaveManager.GET.LoadSaveListData());
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+            game.Press(GameFixture.B);
+            Assert.True(game.RunUntil(() => CastleCrushers.Source.g_Constants.GET.EditorState == CastleCrushers.Source.EditorStateType.EDITING, 10));
+
+            PlaceBox(new Vector2(400, 150), new Vector2(460, 190));
+            PlaceBox(new Vector2(600, 150), new Vector2(660, 190));
+            game.Press(GameFixture.B);
+            game.Press(GameFixture.Y);
+            // Both windows open again on the entries they were left on, so A goes straight to Save.
+            WindowEntry(0);
             game.Press(GameFixture.A);
             Assert.True(game.RunUntil(() => Levels.Source.g_SaveManager.GET.DoesSaveExist(1), 30));
             game.RunFor(2);

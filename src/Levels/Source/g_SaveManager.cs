@@ -189,16 +189,19 @@ namespace Levels.Source
             return true;
         }
         /// <summary>
-        /// Saves under a user-chosen name. It returns -2 when there is no storage device, -3 when
-        /// the name is taken and OverrideSave is false, and 1 after writing. When overriding, the
-        /// old file and its save-list entry are removed first, so the list never holds the name
-        /// twice.
+        /// Saves under a user-chosen name. It returns -2 when there is no storage device, -1 when
+        /// the game world is empty (SaveTempSave writes no level file for it, so nothing is listed
+        /// or overridden), -3 when the name is taken and OverrideSave is false, and 1 after
+        /// writing. When overriding, the old file and its save-list entry are removed first, so
+        /// the list never holds the name twice.
         /// </summary>
         public int SaveGame(String in_SaveName, bool OverrideSave)
         {
             // Open a storage container.
             if (StorageDeviceManager.GetDevice == null)
                 return -2;
+            if (g_Game.GET.WorldObjects.Count == 0)
+                return -1;
 
             StorageDevice device = StorageDeviceManager.GetDevice;
             StorageContainer Container = device.OpenContainer(ContainerName);
@@ -236,8 +239,7 @@ namespace Levels.Source
             // from CurrentLevel, not from the game world.
             AppendTheSaveListData(in_SaveName, CurrentLevel.WorldObjects.Count.ToString(), Span.ToString());
 
-            // The return value is ignored. An empty world still reports success here, even though
-            // SaveTempSave then writes no level file.
+            // The return value is ignored; an empty world has already returned -1 above.
             SaveTempSave(in_SaveName);
 
             return 1;
