@@ -199,6 +199,8 @@ namespace GameStateManagement
         /// </summary>
         void GravityEnabledPressed(object sender, PlayerIndexEventArgs e)
         {
+            // The gravity window is reloaded from the current selection, as the layer window is.
+            EditObjectGravityWindow.GET.ResetDataForMenu();
             WindowManager.GET.HideWindow(this);
             WindowManager.GET.ShowWindow(EditObjectGravityWindow.GET, this);
         }

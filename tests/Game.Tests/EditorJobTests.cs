@@ -280,6 +280,33 @@ namespace Game.Tests
             game.Press(GameFixture.B);
             game.RunFor(1);
 
+            // The gravity window opens on the selected body's own settings, so Ignore Gravity turns
+            // on for a second box as it did for the first. The body window is still on Texture.
+            game.Press(GameFixture.Y);
+            game.RunFor(1);
+            game.Press(GameFixture.DPadUp);
+            game.Press(GameFixture.DPadUp);
+            game.Press(GameFixture.A);
+            WindowEntry(0);
+            Assert.True(box.Bod.IgnoreGravity);
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+            PlaceBox(new Vector2(700, 150), new Vector2(760, 190));
+            PhysicsObject second = Last;
+            game.Press(GameFixture.B);
+            game.Cursor(Screen(second.Bod.Position));
+            game.Click();
+            game.Press(GameFixture.Y);
+            WindowEntry(0);
+            WindowEntry(0);
+            Assert.True(second.Bod.IgnoreGravity);
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+            game.Press(GameFixture.B);
+            game.RunFor(1);
+
             CastleCrushers.Source.WorldTypes world = CastleCrushers.Source.g_Constants.GET.WorldType;
             game.Press(GameFixture.B);
             game.Press(GameFixture.Y);
