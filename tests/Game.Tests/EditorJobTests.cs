@@ -96,6 +96,16 @@ namespace Game.Tests
             game.RunFor(1);
         }
 
+        /// <summary>B twice, a second apart: out of a window and the one it was opened from.</summary>
+        void LeaveBothWindows()
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                game.Press(GameFixture.B);
+                game.RunFor(1);
+            }
+        }
+
         void Ctrl(char key)
         {
             game.KeyEvent(true, GameFixture.Control);
@@ -275,10 +285,7 @@ namespace Game.Tests
             WindowEntry(11);
             WindowEntry(0);
             Assert.NotEqual(texture, box.Brush.MyTexture);
-            game.Press(GameFixture.B);
-            game.RunFor(1);
-            game.Press(GameFixture.B);
-            game.RunFor(1);
+            LeaveBothWindows();
 
             // The gravity window opens on the selected body's own settings, so Ignore Gravity turns
             // on for a second box as it did for the first. The body window is still on Texture.
@@ -289,10 +296,7 @@ namespace Game.Tests
             game.Press(GameFixture.A);
             WindowEntry(0);
             Assert.True(box.Bod.IgnoreGravity);
-            game.Press(GameFixture.B);
-            game.RunFor(1);
-            game.Press(GameFixture.B);
-            game.RunFor(1);
+            LeaveBothWindows();
             PlaceBox(new Vector2(700, 150), new Vector2(760, 190));
             PhysicsObject second = Last;
             game.Press(GameFixture.B);
@@ -302,10 +306,7 @@ namespace Game.Tests
             WindowEntry(0);
             WindowEntry(0);
             Assert.True(second.Bod.IgnoreGravity);
-            game.Press(GameFixture.B);
-            game.RunFor(1);
-            game.Press(GameFixture.B);
-            game.RunFor(1);
+            LeaveBothWindows();
 
             CastleCrushers.Source.WorldTypes world = CastleCrushers.Source.g_Constants.GET.WorldType;
             game.Press(GameFixture.B);
@@ -333,9 +334,7 @@ namespace Game.Tests
             game.Press(GameFixture.A);
             game.RunFor(2);
             Assert.Empty(Levels.Source.g_SaveManager.GET.LoadSaveListData());
-            game.Press(GameFixture.B);
-            game.RunFor(1);
-            game.Press(GameFixture.B);
+            LeaveBothWindows();
             Assert.True(game.RunUntil(() => CastleCrushers.Source.g_Constants.GET.EditorState == CastleCrushers.Source.EditorStateType.EDITING, 10));
 
             PlaceBox(new Vector2(400, 150), new Vector2(460, 190));
@@ -348,9 +347,7 @@ namespace Game.Tests
             Assert.True(game.RunUntil(() => Levels.Source.g_SaveManager.GET.DoesSaveExist(1), 30));
             game.RunFor(2);
             // B leaves the save window for the world window, and B again leaves that.
-            game.Press(GameFixture.B);
-            game.RunFor(1);
-            game.Press(GameFixture.B);
+            LeaveBothWindows();
             Assert.True(game.RunUntil(() => CastleCrushers.Source.g_Constants.GET.EditorState == CastleCrushers.Source.EditorStateType.EDITING, 10));
 
             game.Press(GameFixture.Back);
